@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity.Infrastructure;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace PermisoOperacionDatos
+{
+    /// <summary>
+    /// Applies upgrade scripts according to the schema version stored in the SQLite user_version
+    /// header.
+    /// </summary>
+    public class DatabaseUpdater
+    {
+        public static long getDatabaseVersion()
+        {
+            using (var ctx = new PermisoOperacionEntities())
+            {
+                return ((IObjectContextAdapter)ctx).ObjectContext.ExecuteStoreCommand("PRAGMA user_version");
+            }
+        }
+
+        /// <summary>
+        /// Runs only when user_version is 1. Any other value leaves the database unchanged.
+        /// </summary>
+        public static void ActualizaBD()
+        {
+            using (var ctx = new PermisoOperacionEntities())
+            {
+                var objCtx = ((IObjectContextAdapter)ctx).ObjectContext;
+                // Reads the version from the file header rather than from a table.
+                var dbVersion = objCtx.ExecuteStoreQuery<long>("PRAGMA user_version").FirstOrDefault();
+
+                if (dbVersion == 1)
+                {
+                    {
+                        List<string> myFiles = new List<string>();
+                        // The path is relative, so the scripts folder is looked up from the
+                        // process working directory.
+                        string strExeFilePath = @"BD\scripts\\*.*";
+                        // Scripts run in the order GetFiles returns them, which is not guaranteed
+                        // to be sorted. Scripts that depend on earlier ones need names and a
+                        // filesystem that keep that order.
+                        myFiles = Directory.GetFiles(Path.GetDirectoryName(strExeFilePath), Path.GetFileName(strExeFilePath)).ToList();
+                        var e = 0;
+                        for (var i = 0; i < myFiles.Count(); i++)
+                        {
+                            try
+                            {
+                                // Encoding.Default is the system ANSI code page, so script text
+                                // must be saved in that encoding.
+                                string concollection = new StreamReader(myFiles[i], Encoding.Default).ReadToEnd();
+                                // The whole file is sent as one command text, so a file may hold
+                                // several statements.
+                                objCtx.ExecuteStoreQuery<int>(concollection).FirstOrDefault();
+                            }
+                            catch (Exception)
+                            {
+                                // A failing script is counted and the loop moves on to the next
+                                // file.
+                                e++;
+                            }
+                        }
+
+                        objCtx.ExecuteStoreQuery<long>("PRAGMA user_version == 3; select 0;").FirstOrDefault();
+                    }
+                }
+            }
+
+        }
+
+    }
+}
