@@ -24,7 +24,7 @@ namespace PermisoOperacion
 
             // The template is read from a path relative to the working directory, so the report
             // only builds when the process runs from the folder that holds the Informe directory.
-            Document doc = NSoup.NSoupClient.Parse(System.IO.File.ReadAllText(@"Informe\BaseInformeOrganigrama.html"));
+            Document doc = NSoup.NSoupClient.Parse(System.IO.File.ReadAllText(@"Informe/BaseInformeOrganigrama.html"));
 
             // The first table in the template is kept as markup, then taken out of the document.
             // Its rebuilt copy is appended at the end of the body, so anything that followed the

@@ -9,7 +9,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Windows.Controls;
 using Parse = NSoup.Parse;
 
 namespace PermisoOperacion
@@ -22,7 +21,7 @@ namespace PermisoOperacion
             // The base template's first table is kept as a string and removed from the page, so
             // each form title below gets a fresh parsed copy and the page keeps no empty template
             // table.
-            Document informe = NSoupClient.Parse(File.ReadAllText("Informe\\BaseInforme.html"));
+            Document informe = NSoupClient.Parse(File.ReadAllText("Informe/BaseInforme.html"));
             string tablaBase = informe.Select("table").First.ToString();
             informe.Select("table").First.Remove();
             informe.Select("#md5Codigo").First.Text(md5hash);

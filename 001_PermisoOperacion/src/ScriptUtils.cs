@@ -6,7 +6,7 @@ using PermisoOperacionNegocio.BussinessObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Windows;
+using System.Windows.Forms;
 
 namespace PermisoOperacion {
     public class ScriptUtils {

@@ -43,12 +43,12 @@ namespace PermisoOperacion
                 }
                 // Each application has its own database under <root>\<name>\BD, copied from the
                 // relative BD template, which resolves against the current working directory.
-                var postulacionSQLitefile = Utils.RootPostulacionesFolder+"\\"+postulacion+ "\\BD\\PermisoOperacion.sqlite";
-                Directory.CreateDirectory(Utils.RootPostulacionesFolder + "\\" + postulacion+"\\BD\\");
+                var postulacionSQLitefile = Utils.RootPostulacionesFolder+"/"+postulacion+ "/BD/PermisoOperacion.sqlite";
+                Directory.CreateDirectory(Utils.RootPostulacionesFolder + "/" + postulacion+"/BD/");
                 // An existing name is not overwritten, so choosing it again just reopens that
                 // application.
                 if (!File.Exists(postulacionSQLitefile)) {
-                    File.Copy(@"BD\PermisoOperacion.sqlite", postulacionSQLitefile);
+                    File.Copy(@"BD/PermisoOperacion.sqlite", postulacionSQLitefile);
                 }
                 refrescarLista();
                 abrirPostulacion(postulacion);
@@ -58,8 +58,8 @@ namespace PermisoOperacion
         private void abrirPostulacion(string postulacion) {
             // Both data roots must point at the chosen folder before Principal opens, or it would
             // read another application's database.
-            Utils.RootDataFolder = Utils.RootPostulacionesFolder + "\\" + postulacion+"\\";
-            PermisoOperacionDatos.RootFolder.RootDataFolder = Utils.RootPostulacionesFolder + "\\" + postulacion+ "\\";
+            Utils.RootDataFolder = Utils.RootPostulacionesFolder + "/" + postulacion+"/";
+            PermisoOperacionDatos.RootFolder.RootDataFolder = Utils.RootPostulacionesFolder + "/" + postulacion+ "/";
             // ShowDialog blocks until Principal closes, after which the selector reappears.
             this.Hide();
             (new Principal()).ShowDialog();
@@ -81,7 +81,7 @@ namespace PermisoOperacion
             if (MessageBox.Show("Confirme que desea eliminar esta postulación.","Atención!", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk)==DialogResult.Yes) {
                 // Deletes the whole application folder recursively, including its database; only
                 // Yes deletes, while No and Cancel just refresh.
-                Directory.Delete(Utils.RootPostulacionesFolder + "\\" + postulacion +"\\", true);
+                Directory.Delete(Utils.RootPostulacionesFolder + "/" + postulacion +"/", true);
             }
             refrescarLista();
         }

@@ -8,7 +8,6 @@ using Ionic.Zip;
 using Ionic.Zlib;
 using PermisoOperacion.Control;
 using PermisoOperacionNegocio;
-using PermisoOperacionDatos.BaseDatos;
 using Newtonsoft.Json;
 using PermisoOperacionNegocio.BussinessObjects;
 using PermisoOperacionNegocio.DTO;
@@ -28,8 +27,8 @@ namespace PermisoOperacion
         //legacy
         public static bool debug = false;
 
-        public static string RootDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\PermisoOperacionData\";
-        public static readonly string RootPostulacionesFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\PermisoOperacionData_Postulaciones\";
+        public static string RootDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"/PermisoOperacionData/";
+        public static readonly string RootPostulacionesFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"/PermisoOperacionData_Postulaciones/";
 
         /// <summary>
         /// Packs the database, version file and attachments folder into Path + "Datos.zip" and

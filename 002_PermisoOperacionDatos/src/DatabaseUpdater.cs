@@ -38,7 +38,7 @@ namespace PermisoOperacionDatos
                         List<string> myFiles = new List<string>();
                         // The path is relative, so the scripts folder is looked up from the
                         // process working directory.
-                        string strExeFilePath = @"BD\scripts\\*.*";
+                        string strExeFilePath = @"BD/scripts/*.*";
                         // Scripts run in the order GetFiles returns them, which is not guaranteed
                         // to be sorted. Scripts that depend on earlier ones need names and a
                         // filesystem that keep that order.
@@ -63,7 +63,7 @@ namespace PermisoOperacionDatos
                             }
                         }
 
-                        objCtx.ExecuteStoreQuery<long>("PRAGMA user_version == 3; select 0;").FirstOrDefault();
+                        objCtx.ExecuteStoreQuery<long>("PRAGMA user_version = 3; select 0;").FirstOrDefault();
                     }
                 }
             }

@@ -19,12 +19,12 @@ namespace PermisoOperacionDatos
 
         private static string getConnectionString()
         {
-            // RootDataFolder already ends in a backslash, so the relative BD path joins to it
+            // RootDataFolder already ends in a separator, so the relative BD path joins to it
             // directly.
             var rootFolder = RootFolder.RootDataFolder;
             // The metadata names must match the embedded model resource names, or the context
             // fails when first used.
-            return @"metadata=res://*/PermisoOperacion.csdl|res://*/PermisoOperacion.ssdl|res://*/PermisoOperacion.msl;provider=System.Data.SQLite.EF6;provider connection string='data source=" + rootFolder + @"BD\PermisoOperacion.sqlite'";
+            return @"metadata=res://*/PermisoOperacion.csdl|res://*/PermisoOperacion.ssdl|res://*/PermisoOperacion.msl;provider=System.Data.SQLite.EF6;provider connection string='data source=" + rootFolder + @"BD/PermisoOperacion.sqlite'";
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using System;
 namespace PermisoOperacionDatos
 {
     /// <summary>
-    /// Base folder for the local data, with a trailing backslash.
+    /// Base folder for the local data, with a trailing separator.
     /// </summary>
     public class RootFolder
     {
@@ -11,7 +11,7 @@ namespace PermisoOperacionDatos
         /// Built under the user's documents folder, so each Windows user gets a separate database.
         /// </summary>
         public static String RootDataFolder = 
-            Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\" +
-            "PermisoOperacionData" + @"\";
+            Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"/" +
+            "PermisoOperacionData" + @"/";
     }
 }

@@ -1,4 +1,3 @@
-using PermisoOperacion.Controles;
 using PermisoOperacion.HelperForms;
 using PermisoOperacionNegocio.DTO;
 using System;

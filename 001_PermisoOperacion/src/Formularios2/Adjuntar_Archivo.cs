@@ -1,5 +1,4 @@
 using log4net;
-using PermisoOperacion.Helper;
 using PermisoOperacionNegocio.DTO;
 using System;
 using System.Collections.Generic;

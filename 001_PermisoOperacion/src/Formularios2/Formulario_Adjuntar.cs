@@ -130,7 +130,7 @@ namespace PermisoOperacion.Formularios2
             faa.ShowDialog();
             // The per-item folder is created whether or not the user confirmed, so cancelling the
             // dialog still leaves an empty folder named after the catalog id.
-            string Path = Utils.RootDataFolder + "archivos\\" + id_catalogo.ToString() + "\\";
+            string Path = Utils.RootDataFolder + "archivos/" + id_catalogo.ToString() + "/";
             System.IO.Directory.CreateDirectory(Path);
             if (faa.DialogResult == DialogResult.OK)
             {

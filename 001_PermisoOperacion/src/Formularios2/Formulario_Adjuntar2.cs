@@ -103,7 +103,7 @@ namespace PermisoOperacion.Formularios2
             faa.ShowDialog();
             // The per-catalogue folder is created even when the dialog is cancelled;
             // CreateDirectory does nothing if the folder already exists.
-            var Path = Utils.RootDataFolder + @"archivos\" + id_catalogo.ToString() + @"\";
+            var Path = Utils.RootDataFolder + @"archivos/" + id_catalogo.ToString() + @"/";
             Directory.CreateDirectory(Path);
             if (faa.DialogResult == DialogResult.OK )
             {
