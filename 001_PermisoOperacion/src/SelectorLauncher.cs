@@ -22,7 +22,7 @@ namespace PermisoOperacion
             Directory.CreateDirectory(Utils.RootPostulacionesFolder);
             foreach ( var s in Directory.GetDirectories(Utils.RootPostulacionesFolder)) {
                 // Strips the root prefix, so each entry is the folder name and every later path
-                // adds "\\" back.
+                // adds "/" back.
                 postulacionesListBox.Items.Add(s.Remove(0, Utils.RootPostulacionesFolder.Length));
             }
         }
