@@ -17,7 +17,7 @@ namespace PermisoOperacionDatos
         {
             using (var ctx = new PermisoOperacionEntities())
             {
-                return ((IObjectContextAdapter)ctx).ObjectContext.ExecuteStoreCommand("PRAGMA user_version");
+                return ((IObjectContextAdapter)ctx).ObjectContext.ExecuteStoreQuery<long>("PRAGMA user_version").FirstOrDefault();
             }
         }
 

@@ -21,6 +21,23 @@ namespace PermisoOperacionNegocio.Tests
             RootFolder.RootDataFolder = Carpeta;
         }
 
+        /// <summary>Adds rows the seed does not hold (no DAO creates fields, rules or catalogue entries).</summary>
+        protected static void Agregar(params object[] filas)
+        {
+            using (var ctx = new PermisoOperacionEntities())
+            {
+                foreach (var f in filas) ctx.Set(f.GetType()).Add(f);
+                ctx.SaveChanges();
+            }
+        }
+
+        /// <summary>A field of the test form 90 (no seeded field uses it), ordered by its id.</summary>
+        protected static campos Campo(long id, string tipo, long formulario = 90, long? requerido = null, string condicion = null, long? renovante = null)
+        {
+            return new campos { id = id, nombre_tipo = "Campo " + id, tipo_dato = tipo, numero_formulario = formulario, orden = id,
+                requerido = requerido, condiciones_especiales = condicion, renovante = renovante };
+        }
+
         public void Dispose()
         {
             System.Data.SQLite.SQLiteConnection.ClearAllPools();

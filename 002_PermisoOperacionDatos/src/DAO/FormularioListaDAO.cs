@@ -105,11 +105,10 @@ namespace PermisoOperacionDatos.DAO
                 var encabezadosId = modelo.lista_encabezados.Where(en => en.id_campo == reg.id_campo).Select(le => le.id).ToList();
 
                 // Obtén todos los registros que tienen un id_encabezado en común con los encabezados del registro que se va a eliminar
-                var registrosHijos = modelo.valores_lista.Where(v => encabezadosId.Contains(v.registro_lista.id_encabezado ?? 0));
-                // Nested rows are matched by header, not by parent, so nested rows under every
-                // record of this field are removed, not only those under this record. A nested row
-                // with no header is compared as 0.
-                var registrosHijosPadre = modelo.registro_lista.Where(r => encabezadosId.Contains(r.id_encabezado ?? 0));
+                var registrosHijos = modelo.valores_lista.Where(v => encabezadosId.Contains(v.registro_lista.id_encabezado ?? 0) && v.registro_lista.id_registro_lista == id_registro);
+                // Nested rows are matched by header and by this record as their parent. A nested
+                // row with no header is compared as 0.
+                var registrosHijosPadre = modelo.registro_lista.Where(r => encabezadosId.Contains(r.id_encabezado ?? 0) && r.id_registro_lista == id_registro);
 
                 // Elimina los registros hijos
                 modelo.valores_lista.RemoveRange(registrosHijos);

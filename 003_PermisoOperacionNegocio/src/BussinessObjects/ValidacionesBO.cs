@@ -1058,7 +1058,7 @@ namespace PermisoOperacionNegocio.BussinessObjects
 
         /// <summary>
         /// Lists attached files that are missing on disk. The path shown to the user drops
-        /// "archivos\" and the first folder level. A path with no backslash left after that shows
+        /// "archivos/" and the first folder level. A path with no slash left after that shows
         /// in full, because IndexOf returns -1 and 1 + -1 is 0.
         /// </summary>
         public static List<string> ObtenerValidacionesArchivos()
@@ -1071,9 +1071,9 @@ namespace PermisoOperacionNegocio.BussinessObjects
             {
                 if (!File.Exists(ach.nombre_archivo))
                 {
-                    aux = ach.nombre_archivo.Replace("archivos\\", "");
-                    // This keeps everything after the first remaining backslash.
-                    aux = aux.Substring(1 + aux.IndexOf("\\"));
+                    aux = ach.nombre_archivo.Replace("archivos/", "");
+                    // This keeps everything after the first remaining slash.
+                    aux = aux.Substring(1 + aux.IndexOf("/"));
                     str = "No se encuentra el archivo: " + aux + "\n";
                     archivosNoEncontrados.Add(str);
                 }
