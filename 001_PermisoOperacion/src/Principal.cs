@@ -38,7 +38,7 @@ namespace PermisoOperacion
         {
             Text = "Permiso de Operación - Postulación " + Utils.Version;
             Size = new Size(1300, 900);
-            StartPosition = FormStartPosition.CenterScreen;
+            WindowState = FormWindowState.Maximized;
             DatabaseUpdater.ActualizaBD();
 
             var menu = new MenuStrip();
@@ -50,7 +50,7 @@ namespace PermisoOperacion
             menu.Items.Add(informe);
 
             arbol.Dock = DockStyle.Left;
-            arbol.Width = 300;
+            arbol.Width = 340;
             arbol.HideSelection = false;
             arbol.BeforeSelect += (s, e) => e.Cancel = !DejarFormulario();
             arbol.AfterSelect += arbol_AfterSelect;
@@ -143,6 +143,7 @@ namespace PermisoOperacion
                 actual.Dispose();
             }
             actual = nuevo;
+            nuevo.Dock = DockStyle.Fill;
             panel.Controls.Add(nuevo);
             panel.ResumeLayout();
         }

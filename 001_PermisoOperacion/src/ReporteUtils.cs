@@ -387,7 +387,7 @@ namespace PermisoOperacion
                         // Presence is checked against the current working directory, not the
                         // executable's folder: S found, N missing, E when the check throws, e.g.
                         // for a name with invalid path characters.
-                        row.Select("td").Eq(4).Html(!File.Exists(Environment.CurrentDirectory + "/" + archivo.nombre_archivo) ? "N" : "S");
+                        row.Select("td").Eq(4).Html(!File.Exists(Path.Combine(Environment.CurrentDirectory, archivo.nombre_archivo)) ? "N" : "S");
                     }
                     catch (Exception)
                     {

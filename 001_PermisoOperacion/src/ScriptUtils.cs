@@ -74,7 +74,7 @@ namespace PermisoOperacion {
         /// Wraps the field list for scripts; field ids are matched with ObtenerID, and ids with no
         /// matching field are skipped silently.
         /// </summary>
-        private class Formulario {
+        public class Formulario {
 
             private List<CampoBase> _campos;
             private CampoBase _campo;

@@ -48,6 +48,7 @@ namespace PermisoOperacion
                 // Unlike the other entries, this path is relative to the working directory, not
                 // RootDataFolder. The empty directory name places it at the archive root.
                 zip.AddFile("BD/version.txt", "");
+                Directory.CreateDirectory(RootDataFolder + "archivos/"); // an application without attachments has no folder yet
                 zip.AddDirectory(RootDataFolder + "archivos/", "archivos");
                 zip.Save(Path + "Datos.zip");
                 // The hash is taken only after Save has finished writing, so it covers the

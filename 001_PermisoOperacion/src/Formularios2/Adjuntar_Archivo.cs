@@ -85,7 +85,7 @@ namespace PermisoOperacion.Formularios2
             // catalogue falls through to the hidden-selector case.
             if (tipo == 1 && this.id_catalogo == 4)
             {
-                List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(20);
+                List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(20, 0);
                 comboBox1.DataSource = items;
                 comboBox1.DisplayMember = "Text";
                 comboBox1.ValueMember = "Value";
@@ -113,7 +113,7 @@ namespace PermisoOperacion.Formularios2
             {
                 if (id_catalogo == 39 || id_catalogo == 42)
                 {
-                    List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(21);
+                    List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(21, 0);
                     comboBox1.DataSource = items;
                     comboBox1.DisplayMember = "Text";
                     comboBox1.ValueMember = "Value";
@@ -149,7 +149,7 @@ namespace PermisoOperacion.Formularios2
 
             if (tipo == 7 || tipo == 15 || tipo == 16)
             {
-                List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(189);
+                List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(189, 0);
                 comboBox1.DataSource = items;
                 comboBox1.DisplayMember = "Text";
                 comboBox1.ValueMember = "Value";
@@ -256,7 +256,7 @@ namespace PermisoOperacion.Formularios2
         /// </summary>
         private void rdbPropios_CheckedChanged(object sender, EventArgs e)
         {
-            List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(286);
+            List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(286, 0);
             comboBox1.DataSource = items;
             comboBox1.DisplayMember = "Text";
             comboBox1.ValueMember = "Value";
@@ -264,7 +264,7 @@ namespace PermisoOperacion.Formularios2
 
         private void rdbTerceros_CheckedChanged(object sender, EventArgs e)
         {
-            List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(287);
+            List<ComboItem> items = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaDeCamposRelacionados(287, 0);
             comboBox1.DataSource = items;
             comboBox1.DisplayMember = "Text";
             comboBox1.ValueMember = "Value";

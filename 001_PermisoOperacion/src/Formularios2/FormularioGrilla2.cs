@@ -186,6 +186,7 @@ namespace PermisoOperacion.Formularios2
             button.Width = 130;
             button.Click += new EventHandler(button1_Click);
             groupBox1.Controls.Add(button);
+            groupBox1.Height = Altura_Preguntas + 40; // Mono does not grow an AutoSize GroupBox
 
             // Change scripts run once for every field that declares one, with isFormLoad still
             // true, so dependent fields get their starting state before the form is shown.

@@ -105,7 +105,7 @@ namespace PermisoOperacion.Formularios2
             }
             else if (e.ColumnIndex == ArchivosSubidos.Index && e.RowIndex >= 0)
             {
-                Formulario_Mantenedor_Archivos fma = new Formulario_Mantenedor_Archivos(Convert.ToInt64(view.Rows[e.RowIndex].Cells["id"].Value), this.tipo);
+                Formulario_Mantenedor_Archivos2 fma = new Formulario_Mantenedor_Archivos2(Convert.ToInt64(view.Rows[e.RowIndex].Cells["id"].Value), this.tipo, null);
 
                 fma.ShowDialog();
                 // After the file list dialog closes, every row is recounted, since files may have

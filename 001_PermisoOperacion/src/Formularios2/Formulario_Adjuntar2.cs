@@ -65,7 +65,7 @@ namespace PermisoOperacion.Formularios2
                 control.SetId(campo.id);
 
                 control.SetValor(campo.valor);
-                ListaCampos.Add(control);
+                ListaCampos.Add((UserControl)control);
             }
         }
         
@@ -99,7 +99,7 @@ namespace PermisoOperacion.Formularios2
 
         private void AbrirDialogAdjuntar(long id_catalogo, string nombre_archivo, DataGridViewCell c)
         {
-            Adjuntar_Archivo2 faa = new Adjuntar_Archivo2(id_catalogo, tipo, tipoPersona);
+            Adjuntar_Archivo faa = new Adjuntar_Archivo(id_catalogo, tipo);
             faa.ShowDialog();
             // The per-catalogue folder is created even when the dialog is cancelled;
             // CreateDirectory does nothing if the folder already exists.
@@ -111,48 +111,11 @@ namespace PermisoOperacion.Formularios2
                 // a modal wait window for the copy, hash and database insert.
                 Task t = new Task(() =>
                 {
-                    var nombre_final = Path + System.IO.Path.GetFileName(faa.filename);
-
-                    int i = 1;
-                    // Never overwrites an earlier upload: a second "informe.pdf" becomes
-                    // "informe(1).pdf", the next "informe(2).pdf", and so on until a free name is
-                    // found.
-                    while (File.Exists(nombre_final))
-                    {
-                        nombre_final = Path + System.IO.Path.GetFileNameWithoutExtension(faa.filename) + "(" + i + ")" + System.IO.Path.GetExtension(faa.filename);
-                        i++;
-                    }
-
-                    // Opens the destination before the source, so an UnauthorizedAccessException
-                    // on the source leaves an empty file in the catalogue folder, and no
-                    // ArchivoDTO is recorded for it.
-                    using (FileStream dest = File.OpenWrite(nombre_final))
-                    {
-                        try
-                        {
-                            File.Open(faa.filename, FileMode.Open).CopyTo(dest);
-                        }
-                        catch (UnauthorizedAccessException) 
-                        {
-                            MessageBox.Show("El sistema no pudo adjuntar el archivo seleccionado, compruebe que el archivo no se encuentra en un directorio protegido.");
-                            return;
-                        }
-                    }
-                    FormularioAdjuntarBO.AgregarArchivo(new ArchivoDTO()
-                    {
-                        nombre_archivo = nombre_final,
-                        md5 = Utils.getMd5Hash(nombre_final),
-                        tamaño = new FileInfo(nombre_final).Length,
-                        id_catalogo_archivos = id_catalogo,
-                        id_persona = faa.id_persona,
-                        id_registro = faa.id_registro,
-                        descripcion = faa.descripcion
-                    });
-                    
                     // This runs inside the Task body, so the cell is updated from whatever thread
-                    // runs the task rather than from the code after the dialog closes.
-                    c.Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
-
+                    // runs the task (Cargando runs it on the UI thread) rather than from the code
+                    // after the dialog closes.
+                    if (CopiarYRegistrar(faa, Path, id_catalogo) != null)
+                        c.Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
                 });
                 var wnd = new Cargando("Adjuntando archivo...", t);
                 wnd.ShowDialog();
@@ -160,6 +123,52 @@ namespace PermisoOperacion.Formularios2
                 // the early return when the copy is refused.
                 MessageBox.Show("Archivo adjunto con exito.");
             }
+        }
+
+        /// <summary>
+        /// The task body of AbrirDialogAdjuntar: copies the file chosen in faa into the folder Path
+        /// and records it. Returns the copy's path, or null when the source cannot be read.
+        /// </summary>
+        public static string CopiarYRegistrar(Adjuntar_Archivo faa, string Path, long id_catalogo)
+        {
+            var nombre_final = Path + System.IO.Path.GetFileName(faa.filename);
+
+            int i = 1;
+            // Never overwrites an earlier upload: a second "informe.pdf" becomes
+            // "informe(1).pdf", the next "informe(2).pdf", and so on until a free name is
+            // found.
+            while (File.Exists(nombre_final))
+            {
+                nombre_final = Path + System.IO.Path.GetFileNameWithoutExtension(faa.filename) + "(" + i + ")" + System.IO.Path.GetExtension(faa.filename);
+                i++;
+            }
+
+            // Opens the destination before the source, so an UnauthorizedAccessException
+            // on the source leaves an empty file in the catalogue folder, and no
+            // ArchivoDTO is recorded for it.
+            using (FileStream dest = File.OpenWrite(nombre_final))
+            {
+                try
+                {
+                    using (FileStream fuente = File.Open(faa.filename, FileMode.Open)) fuente.CopyTo(dest);
+                }
+                catch (UnauthorizedAccessException) 
+                {
+                    MessageBox.Show("El sistema no pudo adjuntar el archivo seleccionado, compruebe que el archivo no se encuentra en un directorio protegido.");
+                    return null;
+                }
+            }
+            FormularioAdjuntarBO.AgregarArchivo(new ArchivoDTO()
+            {
+                nombre_archivo = nombre_final,
+                md5 = Utils.getMd5Hash(nombre_final),
+                tamaño = new FileInfo(nombre_final).Length,
+                id_catalogo_archivos = id_catalogo,
+                id_persona = faa.id_persona,
+                id_registro = faa.id_registro,
+                descripcion = faa.descripcion
+            });
+            return nombre_final;
         }
 
         /// <summary>
