@@ -23,11 +23,11 @@ namespace PermisoOperacion
         /// </summary>
         public static readonly Dictionary<int, Tuple<long, long[]>> SeccionesAdjuntos = new Dictionary<int, Tuple<long, long[]>>
         {
-            { 15, Tuple.Create(1L, new long[] { 0 }) },
-            { 16, Tuple.Create(2L, new long[] { 0 }) },
-            { 17, Tuple.Create(3L, new long[] { 0 }) },
-            { 18, Tuple.Create(4L, new long[] { 0 }) },
-            { 19, Tuple.Create(7L, new long[] { 0 }) },
+            { 15, Tuple.Create(1L, new long[0]) },
+            { 16, Tuple.Create(2L, new long[] { 1 }) },
+            { 17, Tuple.Create(3L, new long[] { 2 }) },
+            { 18, Tuple.Create(4L, new long[] { 3 }) },
+            { 19, Tuple.Create(7L, new long[0]) },
         };
 
         private readonly TreeView arbol = new TreeView();

@@ -384,8 +384,8 @@ namespace PermisoOperacion
                     row.Select("td").Eq(3).Html(archivo.md5);
                     try
                     {
-                        // Presence is checked against the current working directory, not the
-                        // executable's folder: S found, N missing, E when the check throws, e.g.
+                        // A relative name is checked against the current working directory, an
+                        // absolute one as it is: S found, N missing, E when the check throws, e.g.
                         // for a name with invalid path characters.
                         row.Select("td").Eq(4).Html(!File.Exists(Path.Combine(Environment.CurrentDirectory, archivo.nombre_archivo)) ? "N" : "S");
                     }

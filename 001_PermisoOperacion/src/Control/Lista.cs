@@ -42,7 +42,7 @@ namespace PermisoOperacion.Control
         /// <summary>Called after a change the user made: marks the field and raises OnChange.</summary>
         protected void Cambiado() { Cambio(); }
 
-        protected static DataGridView NuevaGrilla()
+        internal static DataGridView NuevaGrilla()
         {
             return new DataGridView
             {
@@ -52,7 +52,7 @@ namespace PermisoOperacion.Control
             };
         }
 
-        protected static FlowLayoutPanel Botonera(params Button[] botones)
+        internal static FlowLayoutPanel Botonera(params Button[] botones)
         {
             var p = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32 };
             foreach (var b in botones) b.AutoSize = true;
@@ -104,7 +104,6 @@ namespace PermisoOperacion.Control
 
         protected override int Cantidad { get { return registros.Count; } }
 
-
         public override void Bloqueado(bool b)
         {
             btAgregar.Enabled = btEditar.Enabled = btEliminar.Enabled = !b;
@@ -112,7 +111,7 @@ namespace PermisoOperacion.Control
 
         private RegistroDTO Seleccionado()
         {
-            return grilla.CurrentRow == null ? null : registros.FirstOrDefault(r => r.id == (long)grilla.CurrentRow.Tag);
+            return grilla.CurrentRow == null ? null : registros.ElementAtOrDefault(grilla.CurrentRow.Index);
         }
 
         private static string Valor(RegistroDTO r, int i)
@@ -149,31 +148,29 @@ namespace PermisoOperacion.Control
                 grilla.Columns.Add(c);
             }
             foreach (var r in registros)
-            {
-                var fila = grilla.Rows[grilla.Rows.Add()];
-                fila.Tag = r.id;
-                for (int i = 0; i < encabezados.Count; i++)
-                    fila.Cells[i].Value = encabezados[i].tipo == "lista_rec"
-                        ? "Registros (" + FormularioListaBO.ObtenerRegistrosRecursivos(encabezados[i].id, r.id).Count + ")"
-                        : Texto(encabezados[i], Valor(r, i));
-            }
+                grilla.Rows.Add(encabezados.Select((e, i) => e.tipo == "lista_rec"
+                        ? "Registros (" + FormularioListaBO.ObtenerRegistrosRecursivos(e.id, r.id).Count + ")"
+                        : Texto(e, Valor(r, i))).ToArray());
         }
 
         private void Grilla_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || encabezados[e.ColumnIndex].tipo != "lista_rec") return;
             var anidada = new Lista(true, encabezados[e.ColumnIndex].id) { Dock = DockStyle.Fill };
-            anidada.IdRegistro = (long)grilla.Rows[e.RowIndex].Tag;
+            anidada.IdRegistro = registros[e.RowIndex].id;
             anidada.SetNombre(encabezados[e.ColumnIndex].Nombre);
             anidada.Bloqueado(!btAgregar.Enabled);
             using (var f = new Form { Text = encabezados[e.ColumnIndex].Nombre, Size = new Size(1040, 420), StartPosition = FormStartPosition.CenterParent })
             {
+                var cerrar = new Button { Text = "Cerrar", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
                 f.Controls.Add(anidada);
+                f.Controls.Add(cerrar);
+                f.CancelButton = cerrar;
                 f.ShowDialog(this);
             }
             if (anidada.getModificado())
             {
-                idRegistro = (long)grilla.Rows[e.RowIndex].Tag;
+                idRegistro = registros[e.RowIndex].id;
                 Cargar();
                 Cambiado();
             }
@@ -181,9 +178,9 @@ namespace PermisoOperacion.Control
 
         /// <summary>
         /// Opens the record form for a new record (r null) or an existing one and stores it when
-        /// accepted. Returns whether it was stored.
+        /// accepted.
         /// </summary>
-        public bool Editar(RegistroDTO r)
+        private void Editar(RegistroDTO r)
         {
             var campos = new List<UserControl>();
             var form = new Form { Text = r == null ? "Agregar registro" : "Editar registro", Size = new Size(1060, 600), StartPosition = FormStartPosition.CenterParent };
@@ -191,7 +188,9 @@ namespace PermisoOperacion.Control
             var btAceptar = new Button { Text = "Aceptar" };
             var btCancelar = new Button { Text = "Cancelar", DialogResult = DialogResult.Cancel };
             form.Controls.Add(panel);
-            form.Controls.Add(Botonera(btAceptar, btCancelar));
+            var botones = Botonera(btCancelar, btAceptar);
+            botones.FlowDirection = FlowDirection.RightToLeft;
+            form.Controls.Add(botones);
             form.CancelButton = btCancelar;
             int y = 5;
             for (int i = 0; i < encabezados.Count; i++)
@@ -235,10 +234,9 @@ namespace PermisoOperacion.Control
             };
             using (form)
             {
-                if (form.ShowDialog(this) != DialogResult.OK) return false;
-                Guardar(r, campos.Select(c => c == null ? "" : ((CampoBase)c).ObtenerValor()).ToArray());
+                if (form.ShowDialog(this) == DialogResult.OK)
+                    Guardar(r, campos.Select(c => c == null ? "" : ((CampoBase)c).ObtenerValor()).ToArray());
             }
-            return true;
         }
 
         /// <summary>Stores the values (one per header, in header order) as a new record or into r.</summary>

@@ -3,7 +3,6 @@ using PermisoOperacionNegocio.BussinessObjects;
 using PermisoOperacionNegocio.DTO;
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -33,12 +32,7 @@ namespace PermisoOperacion.Control
             this.tipo_relacion = tipo_relacion;
             this.id_padre = id_padre;
             this.porcentajePadre = porcentajePadre;
-            grilla = new DataGridView
-            {
-                Dock = DockStyle.Fill, AllowUserToAddRows = false, ReadOnly = true, MultiSelect = false, RowHeadersVisible = false,
-                SelectionMode = DataGridViewSelectionMode.FullRowSelect, BackgroundColor = Color.White,
-                AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
-            };
+            grilla = ListaBase.NuevaGrilla();
             foreach (var c in tipo_relacion == 1 ? new[] { "Identificación", "Nombre", "Tipo de persona", "% en la sociedad", "% en la sociedad postulante" } : new[] { "Identificación", "Nombre", "Tipo de persona" })
                 grilla.Columns.Add(c, c);
             botones = new[] { new Button { Text = "Agregar existente" }, new Button { Text = "Agregar nueva" }, new Button { Text = "Editar" }, new Button { Text = "Quitar" } };
@@ -52,11 +46,8 @@ namespace PermisoOperacion.Control
             };
             grilla.CellDoubleClick += (s, e) => { if (e.RowIndex >= 0) Editar(Seleccionada); };
             grilla.SelectionChanged += (s, e) => Seleccion?.Invoke(this, EventArgs.Empty);
-            var barra = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 32 };
-            foreach (var b in botones) b.AutoSize = true;
-            barra.Controls.AddRange(botones);
             Controls.Add(grilla);
-            Controls.Add(barra);
+            Controls.Add(ListaBase.Botonera(botones));
             PersonasCambiadas += OtraGrillaCambio;
             Refrescar();
         }

@@ -135,8 +135,8 @@ namespace PermisoOperacion.Formularios2
             if (faa.DialogResult == DialogResult.OK)
             {
                 // The copy, hash and database insert run on a task handed to the Cargando dialog,
-                // so the grid cell and the message box are touched from that task's thread rather
-                // than the UI thread.
+                // so the grid cell and the message box are touched from the thread Cargando runs
+                // it on (the UI thread).
                 Task t = new Task(() =>
                 {
                     string path = Path + System.IO.Path.GetFileName(faa.filename);

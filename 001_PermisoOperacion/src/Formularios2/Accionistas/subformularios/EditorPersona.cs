@@ -66,6 +66,8 @@ namespace PermisoOperacion.Formularios2.Accionistas.subformularios
             Fila("Profesión", tbProfesion);
             Fila("Es controlador", chControlador);
             if (pedirPorcentaje) Fila("Porcentaje de participación", tbPorcentaje);
+            tabla.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
+            tabla.RowCount++;
             var btAceptar = new Button { Text = "Aceptar", AutoSize = true };
             var btCancelar = new Button { Text = "Cancelar", AutoSize = true, DialogResult = DialogResult.Cancel };
             var botones = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 35, FlowDirection = FlowDirection.RightToLeft };
