@@ -134,6 +134,8 @@ namespace PermisoOperacion
                 var grilla = new FormularioGrilla2(numero, nombre);
                 grilla.OnSave += (s, e) => RefrescarProgreso();
                 grilla.Reload += (s, e) => BeginInvoke((Action)(() => MostrarFormulario(numero, nombre)));
+                // The form scrolls itself; the attachments grid keeps its size and the panel scrolls.
+                grilla.Dock = DockStyle.Fill;
                 nuevo = grilla;
             }
             panel.SuspendLayout();
@@ -143,7 +145,6 @@ namespace PermisoOperacion
                 actual.Dispose();
             }
             actual = nuevo;
-            nuevo.Dock = DockStyle.Fill;
             panel.Controls.Add(nuevo);
             panel.ResumeLayout();
         }
