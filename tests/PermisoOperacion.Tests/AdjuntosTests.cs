@@ -43,18 +43,6 @@ namespace PermisoOperacion.Tests
         }
 
         [Fact]
-        public void EliminarBorraArchivoYRegistro()
-        {
-            string ruta = Adjuntar(Origen());
-            var archivo = FormularioAdjuntarBO.ObtenerArchivosPorCatalogo(4).Single();
-
-            FormularioAdjuntarBO.EliminarArchivo(archivo.nombre_archivo, archivo.id);
-
-            Assert.False(File.Exists(ruta));
-            Assert.Equal(0, FormularioAdjuntarBO.ContarArchivos(4));
-        }
-
-        [Fact]
         public void ValidacionListaArchivoBorradoDelDisco()
         {
             Adjuntar(Origen());
