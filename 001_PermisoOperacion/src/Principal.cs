@@ -139,14 +139,20 @@ namespace PermisoOperacion
                 nuevo = grilla;
             }
             panel.SuspendLayout();
-            if (actual != null)
+            try
             {
-                panel.Controls.Remove(actual);
-                actual.Dispose();
+                if (actual != null)
+                {
+                    panel.Controls.Remove(actual);
+                    actual.Dispose();
+                }
+                actual = nuevo;
+                panel.Controls.Add(nuevo);
             }
-            actual = nuevo;
-            panel.Controls.Add(nuevo);
-            panel.ResumeLayout();
+            finally
+            {
+                panel.ResumeLayout();
+            }
         }
 
         private static string Pie()

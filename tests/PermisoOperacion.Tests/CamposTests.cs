@@ -15,7 +15,7 @@ namespace PermisoOperacion.Tests
     /// <summary>The field controls as FormularioGrilla2 shows them on the seed template (ids: /tmp/seed-map.md).</summary>
     public class CamposTests : Postulacion
     {
-        static IEnumerable<C> Todos(C c) { return c.Controls.Cast<C>().SelectMany(h => new[] { h }.Concat(Todos(h))); }
+        internal static IEnumerable<C> Todos(C c) { return c.Controls.Cast<C>().SelectMany(h => new[] { h }.Concat(Todos(h))); }
 
         static FormularioGrilla2 Abrir(int numero)
         {

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PermisoOperacion.Control;
 using PermisoOperacion.Formularios2.Accionistas.subformularios;
@@ -12,7 +13,7 @@ namespace PermisoOperacion.Tests
     {
         const long LISTA = 96, LISTA_REC_ENCABEZADO = 13, FORMULARIO_LISTA = 6, CHECKLIST = 45;
 
-        static long NuevaPersona(long tipo, string nombre)
+        internal static long NuevaPersona(long tipo, string nombre)
         {
             var editor = new EditorPersona(new PersonaDTO { tipo_persona = tipo, nombre = nombre, numero_identificacion = nombre + "-1", tipo_identificacion = "RUT" });
             editor.Guardar();
@@ -54,6 +55,38 @@ namespace PermisoOperacion.Tests
             Assert.Empty(FormularioListaBO.ObtenerRegistros(LISTA));
             Assert.Equal("", lista.ObtenerValor());
             Assert.Contains(ValidacionesBO.ObtenerValidacionesDeCamposRequeridos(FORMULARIO_LISTA), m => m.Contains(FormularioGrillaBO.ObtenerCampo(LISTA).nombre_tipo));
+        }
+
+        [Fact]
+        public void CerrarLosRegistrosAnidadosAbiertosConElBotonDeLaGrilla()
+        {
+            var lista = Mostrar((Lista)Utils.ObtenerCampo("lista"));
+            lista.SetId(LISTA);
+            lista.SetValor(null);
+            lista.Guardar(null, Enumerable.Repeat("A", FormularioListaBO.ObtenerEncabezados(LISTA).Count).ToArray());
+            var grilla = CamposTests.Todos(lista).OfType<DataGridView>().Single();
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        f.Controls.OfType<Lista>().Single().Guardar(null, new[] { "Casino", "Mendoza", "400", "30" });
+                        f.Controls.OfType<Button>().Single(b => b.Text == "Cerrar").PerformClick();
+                    }
+                };
+                timer.Start();
+                for (int n = 1; n <= 2; n++)
+                {
+                    // The user's click: the button cell is pressed when the nested dialog opens and closes.
+                    int columna = grilla.Columns.Cast<DataGridViewColumn>().Single(c => c is DataGridViewButtonColumn).Index;
+                    var celda = grilla.GetCellDisplayRectangle(columna, 0, false);
+                    var clic = new MouseEventArgs(MouseButtons.Left, 1, celda.X + 5, celda.Y + 5, 0);
+                    foreach (var m in new[] { "OnMouseDown", "OnMouseClick", "OnMouseUp" })
+                        typeof(DataGridView).GetMethod(m, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grilla, new object[] { clic });
+                    Assert.Equal("Registros (" + n + ")", grilla.Rows[0].Cells[columna].Value);
+                }
+            }
         }
 
         [Fact]

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using PermisoOperacion.Control;
 using PermisoOperacion.Formularios2;
 using PermisoOperacionNegocio.BussinessObjects;
 using Xunit;
@@ -55,6 +56,24 @@ namespace PermisoOperacion.Tests
                 timer.Dispose();
                 System.Data.SQLite.SQLiteConnection.ClearAllPools();
                 if (Directory.Exists(carpeta)) Directory.Delete(carpeta, true);
+            }
+        }
+
+        [Fact]
+        public void DejarLaMallaConUnaSociedadAccionistaMuestraElOtroFormulario()
+        {
+            using (var principal = new Principal())
+            {
+                principal.Show();
+                var panel = principal.Controls.OfType<Panel>().First();
+                var mostrar = typeof(Principal).GetMethod("MostrarFormulario", BindingFlags.NonPublic | BindingFlags.Instance);
+                mostrar.Invoke(principal, new object[] { 4, "2.2.1" });
+                var malla = CamposTests.Todos(panel).OfType<MallaSocietaria>().Single();
+                malla.Accionistas.Agregar(ListasTests.NuevaPersona(8, "Sociedad"), 60);
+                malla.Sociedad(2).Agregar(ListasTests.NuevaPersona(6, "Director"), 0);
+                mostrar.Invoke(principal, new object[] { 1, "1.1" });
+                Assert.Equal(1, ((FormularioGrilla2)panel.Controls.Cast<System.Windows.Forms.Control>().Single()).NumeroFormulario);
+                principal.Close();
             }
         }
 

@@ -140,6 +140,8 @@ namespace PermisoOperacion.Control
         {
             if (!recursiva) encabezados = FormularioListaBO.ObtenerEncabezados(ObtenerID());
             registros = recursiva ? FormularioListaBO.ObtenerRegistrosRecursivos(id_encabezado, idRegistro) : FormularioListaBO.ObtenerRegistros(ObtenerID());
+            // A pressed button cell left current throws under Mono when its column is cleared.
+            grilla.CurrentCell = null;
             grilla.Columns.Clear();
             foreach (var e in encabezados)
             {

@@ -51,6 +51,8 @@ namespace PermisoOperacion.Control
         /// <summary>Shows the persons of the selected shareholder when it is a company.</summary>
         public void MostrarSociedad()
         {
+            // Disposing the grid clears its selection after the tab pages are gone.
+            if (Disposing) return;
             PersonaDTO p = Accionistas.Seleccionada;
             bool sociedad = p != null && System.Array.IndexOf(TiposSociedad, p.tipo_persona) >= 0;
             lbSociedad.Text = sociedad ? "Personas de " + p.nombre + " (" + p.porcentaje_absoluto + "% de la sociedad postulante)"
