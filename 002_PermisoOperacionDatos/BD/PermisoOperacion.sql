@@ -272,14 +272,15 @@ INSERT INTO estado_formulario (numero_formulario, estado) VALUES
 (18, 'N'),
 (19, 'N');
 -- Fields of forms 1-14. tipo_dato is the type Utils.ObtenerCampo switches on; renovante 1 = only when
--- renewing (324 'SI' / 326 not 'Régimen General'), 2 = only when not. Scripts in aux are JSON with Base64 text:
+-- renewing (324 'SI' / 326 not 'Régimen General'), 2 = only when not. Scripts in aux are JSON with Base64 text; values
+-- reach them as es-CL text (decimal comma), so they read and write the comma:
 --   324 OnChange: CamposVisible(ValorCampo == 'SI', 325);
 --   80 OnChange: CamposVisible(ValorCampo == 'Contrato', 81); CamposVisible(ValorCampo == 'Promesa', 82);
 --   125 OnChange: if (ValorCampo != '') { CampoFiltrar(ValorCampo, 126); }
 --   130 OnChange: if (!IsFormLoad && Number(ValorCampo) > 5000) { Alert('Verifique el número de empleos directos: supera los 5.000 trabajadores.'); }
 --   143 OnChange: BloquearCampos(ValorCampo != 'SI', 144); if (!IsFormLoad && ValorCampo != 'SI') { CampoSet('', 144); }
---   94 ValueScript: var n = function (id) { return Number(ObtenerValorCampo(id)) || 0; }; var total = n(90) + n(91) + n(92); ReturnValue = total > 0 ? (n(90) * 100 / total).toFixed(1) : '';
---   133 TickScript: var directos = Number(ObtenerValorCampo(130)) || 0; var locales = Number(ObtenerValorCampo(131)) || 0; ReturnValue = directos > 0 ? (locales * 100 / directos).toFixed(1) + ' %' : '';
+--   94 ValueScript: var n = function (id) { return Number(String(ObtenerValorCampo(id)).replace(',', '.')) || 0; }; var total = n(90) + n(91) + n(92); ReturnValue = total > 0 ? (n(90) * 100 / total).toFixed(1).replace('.', ',') : '';
+--   133 TickScript: var directos = Number(String(ObtenerValorCampo(130)).replace(',', '.')) || 0; var locales = Number(String(ObtenerValorCampo(131)).replace(',', '.')) || 0; ReturnValue = directos > 0 ? (locales * 100 / directos).toFixed(1).replace('.', ',') + ' %' : '';
 -- Suma 93 adds the fields listed in bloquear_campos; lista_accionistas filters persons by bloquear_campos.
 INSERT INTO campos (id, numero_formulario, orden, nombre_tipo, tipo_dato, valor, titulo, subtitulo, requerido, ayuda, id_campo_relacionado, num_columna, id_campo_relacionado_2, num_campo_relacionado_2, condiciones_especiales, renovante, bloquear_campos, alto, id_archivo, aux) VALUES
 (2, 1, 1, 'Razón social', 'textbox', NULL, 'Antecedentes generales', NULL, 1, 'Razón social tal como figura en la escritura de constitución.', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
@@ -333,7 +334,7 @@ INSERT INTO campos (id, numero_formulario, orden, nombre_tipo, tipo_dato, valor,
 (91, 9, 2, 'Inversión en equipamiento de juego (UF)', 'numero', NULL, NULL, NULL, 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 (92, 9, 3, 'Capital de trabajo (UF)', 'numero', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 (93, 9, 4, 'Inversión total (UF)', 'suma', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, '90,91,92', NULL, NULL, NULL),
-(94, 9, 5, 'Porcentaje de la inversión destinado a obras (%)', 'operacion', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, '{"ValueScript": "dmFyIG4gPSBmdW5jdGlvbiAoaWQpIHsgcmV0dXJuIE51bWJlcihPYnRlbmVyVmFsb3JDYW1wbyhpZCkpIHx8IDA7IH07CnZhciB0b3RhbCA9IG4oOTApICsgbig5MSkgKyBuKDkyKTsKUmV0dXJuVmFsdWUgPSB0b3RhbCA+IDAgPyAobig5MCkgKiAxMDAgLyB0b3RhbCkudG9GaXhlZCgxKSA6ICcnOw=="}'),
+(94, 9, 5, 'Porcentaje de la inversión destinado a obras (%)', 'operacion', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, '{"ValueScript": "dmFyIG4gPSBmdW5jdGlvbiAoaWQpIHsgcmV0dXJuIE51bWJlcihTdHJpbmcoT2J0ZW5lclZhbG9yQ2FtcG8oaWQpKS5yZXBsYWNlKCcsJywgJy4nKSkgfHwgMDsgfTsKdmFyIHRvdGFsID0gbig5MCkgKyBuKDkxKSArIG4oOTIpOwpSZXR1cm5WYWx1ZSA9IHRvdGFsID4gMCA/IChuKDkwKSAqIDEwMCAvIHRvdGFsKS50b0ZpeGVkKDEpLnJlcGxhY2UoJy4nLCAnLCcpIDogJyc7"}'),
 (286, 9, 6, 'Recursos propios', 'lista', NULL, NULL, 'Fuentes de financiamiento', 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 (287, 9, 7, 'Recursos de terceros', 'lista', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 (75, 10, 1, 'Dirección del inmueble', 'textbox', NULL, 'Inmueble donde se emplazará el proyecto', NULL, 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
@@ -362,7 +363,7 @@ INSERT INTO campos (id, numero_formulario, orden, nombre_tipo, tipo_dato, valor,
 (130, 13, 1, 'Empleos directos estimados', 'numero', NULL, 'Empleo', NULL, 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, '{"OnChange": "aWYgKCFJc0Zvcm1Mb2FkICYmIE51bWJlcihWYWxvckNhbXBvKSA+IDUwMDApIHsgQWxlcnQoJ1ZlcmlmaXF1ZSBlbCBuw7ptZXJvIGRlIGVtcGxlb3MgZGlyZWN0b3M6IHN1cGVyYSBsb3MgNS4wMDAgdHJhYmFqYWRvcmVzLicpOyB9"}'),
 (131, 13, 2, 'Empleos para residentes de la región', 'numero', NULL, NULL, NULL, 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 (132, 13, 3, 'Remuneración bruta promedio mensual ($)', 'moneda', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
-(133, 13, 4, 'Empleo local sobre el empleo directo', 'tickscript', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, '{"TickScript": "dmFyIGRpcmVjdG9zID0gTnVtYmVyKE9idGVuZXJWYWxvckNhbXBvKDEzMCkpIHx8IDA7CnZhciBsb2NhbGVzID0gTnVtYmVyKE9idGVuZXJWYWxvckNhbXBvKDEzMSkpIHx8IDA7ClJldHVyblZhbHVlID0gZGlyZWN0b3MgPiAwID8gKGxvY2FsZXMgKiAxMDAgLyBkaXJlY3RvcykudG9GaXhlZCgxKSArICcgJScgOiAnJzs="}'),
+(133, 13, 4, 'Empleo local sobre el empleo directo', 'tickscript', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, '{"TickScript": "dmFyIGRpcmVjdG9zID0gTnVtYmVyKFN0cmluZyhPYnRlbmVyVmFsb3JDYW1wbygxMzApKS5yZXBsYWNlKCcsJywgJy4nKSkgfHwgMDsKdmFyIGxvY2FsZXMgPSBOdW1iZXIoU3RyaW5nKE9idGVuZXJWYWxvckNhbXBvKDEzMSkpLnJlcGxhY2UoJywnLCAnLicpKSB8fCAwOwpSZXR1cm5WYWx1ZSA9IGRpcmVjdG9zID4gMCA/IChsb2NhbGVzICogMTAwIC8gZGlyZWN0b3MpLnRvRml4ZWQoMSkucmVwbGFjZSgnLicsICcsJykgKyAnICUnIDogJyc7"}'),
 (134, 13, 5, 'Plan de capacitación del personal', 'textbox', NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, 80, NULL, NULL),
 (140, 14, 1, 'Declaro que la información proporcionada es fidedigna', 'checkbox', NULL, 'Declaración jurada', NULL, 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),
 (141, 14, 2, 'Nombre de quien suscribe', 'textbox', NULL, NULL, NULL, 1, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL, NULL),

@@ -55,13 +55,14 @@ namespace PermisoOperacion.Tests
         {
             var f = Abrir(2);
             Entrada<TextBox>(f, 10).Text = "1500";
-            Entrada<TextBox>(f, 13).Text = "2" + System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "5";
+            Entrada<TextBox>(f, 13).Text = "5000,50";
             Entrada<TextBox>(f, 14).Text = "$ 1.250.000";
             Assert.True(f.estaModificado());
             Guardar(f);
             Assert.False(f.estaModificado());
             Assert.Equal(1500, FormularioGrillaBO.ObtenerValorLong(10));
-            Assert.Equal(2.5m, FormularioGrillaBO.ObtenerValorDecimal(13));
+            Assert.Equal("5000,50", Guardado(13));
+            Assert.Equal(5000.50m, FormularioGrillaBO.ObtenerValorDecimal(13));
             Assert.Equal("1250000", Guardado(14));
             Assert.Equal("1500", Campo(Abrir(2), 10).ObtenerValor());
         }
@@ -141,11 +142,11 @@ namespace PermisoOperacion.Tests
             Entrada<TextBox>(f, 90).Text = "100";
             Entrada<TextBox>(f, 91).Text = "50";
             Assert.Equal("150", Campo(f, 93).ObtenerValor());
-            Assert.Equal("66.7", Campo(f, 94).ObtenerValor());
+            Assert.Equal("66,7", Campo(f, 94).ObtenerValor());
             var g = Abrir(13);
             Entrada<TextBox>(g, 130).Text = "4";
             Entrada<TextBox>(g, 131).Text = "1";
-            Assert.Equal("25.0 %", Campo(g, 133).ObtenerValor());
+            Assert.Equal("25,0 %", Campo(g, 133).ObtenerValor());
         }
 
         [Fact]
@@ -181,11 +182,21 @@ namespace PermisoOperacion.Tests
         {
             var f = Abrir(2);
             var caja = Entrada<TextBox>(f, 10);
-            var tecla = new KeyPressEventArgs('a');
-            typeof(C).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(caja, new object[] { tecla });
-            Assert.True(tecla.Handled);
+            Func<C, char, bool> rechaza = (c, t) =>
+            {
+                var tecla = new KeyPressEventArgs(t);
+                typeof(C).GetMethod("OnKeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { tecla });
+                return tecla.Handled;
+            };
+            Assert.True(rechaza(caja, 'a'));
             caja.Text = "12a";
             Assert.Equal("", Campo(f, 10).ObtenerValor());
+            // In es-CL a dot groups thousands: a decimal takes one comma and no dot.
+            var dec = Entrada<TextBox>(f, 13);
+            Assert.True(rechaza(dec, '.'));
+            Assert.False(rechaza(dec, ','));
+            dec.Text = "2,5";
+            Assert.True(rechaza(dec, ','));
         }
 
         [Fact]

@@ -19,8 +19,8 @@ namespace PermisoOperacion.Tests
             int n = FormularioListaBO.ObtenerEncabezados(20).Count;
             FormularioListaBO.AgregarValores(reg, new[] { "Empresa Lista Ltda." }.Concat(Enumerable.Repeat("1", n)).ToArray());
             long id = PersonaBO.InsertarPersona(new PersonaDTO { nombre = "Accionista Uno", numero_identificacion = "11111111-1",
-                tipo_identificacion = "RUT", tipo_persona = 1, porcentaje = 60, porcentaje_absoluto = 60 });
-            PersonaBO.AgregarPersonaANivel(id, 0, 1, 0, "60", "60");
+                tipo_identificacion = "RUT", tipo_persona = 1, porcentaje = 60.5m, porcentaje_absoluto = 60.5m });
+            PersonaBO.AgregarPersonaANivel(id, 0, 1, 0, "60,5", "60,5");
         }
 
         [Fact]
@@ -45,7 +45,7 @@ namespace PermisoOperacion.Tests
             Datos();
             string html = ReporteOrganigrama.GenerarReporte();
             Assert.Contains("Sociedad Postulante<br>Sociedad Prueba S.A.", html);
-            Assert.Contains("11111111-1<br>Accionista Uno<br>60%", html);
+            Assert.Contains("11111111-1<br>Accionista Uno<br>60,5%", html);
             ReporteOrganigrama.GenerarPDF(Carpeta + "malla.pdf", html, "");
             Assert.StartsWith("%PDF", File.ReadAllText(Carpeta + "malla.pdf"));
         }

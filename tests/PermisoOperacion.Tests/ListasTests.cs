@@ -110,6 +110,35 @@ namespace PermisoOperacion.Tests
         }
 
         [Fact]
+        public void UnaPersonaExistenteConUnPorcentajeConComaGuardaSuParteEnLaPostulante()
+        {
+            long sociedad = NuevaPersona(8, "Sociedad"), ana = NuevaPersona(4, "Ana");
+            var malla = Mostrar((MallaSocietaria)Utils.ObtenerCampo("malla"));
+            malla.SetValor(null);
+            malla.Accionistas.Agregar(sociedad, 55);
+            string mostrado = null;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var f in Application.OpenForms.OfType<PersonaExistente>().ToList())
+                    {
+                        var controles = CamposTests.Todos(f).ToList();
+                        controles.OfType<TextBox>().Single().Text = "2,5";
+                        controles.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(r => (long)r.Cells["id"].Value == ana).Selected = true;
+                        mostrado = controles.OfType<Label>().Single(l => l.Text.EndsWith("%")).Text;
+                        controles.OfType<Button>().Single(b => b.Text == "Agregar").PerformClick();
+                    }
+                };
+                timer.Start();
+                typeof(GrillaPersonas).GetMethod("AgregarExistente", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(malla.Sociedad(0), null);
+            }
+            Assert.Equal("1,375%", mostrado);
+            var enSociedad = PersonaBO.ObtenerPersonasPorNivel(1, 1, sociedad).Single();
+            Assert.Equal(new[] { 2.5m, 1.375m }, new[] { enSociedad.porcentaje, enSociedad.porcentaje_absoluto });
+        }
+
+        [Fact]
         public void MallaGuardaElPorcentajeQueEsperanLasValidaciones()
         {
             // The shareholder validations expand shareholders of type 2.

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 
 namespace PermisoOperacion.Tests
 {
@@ -23,6 +24,8 @@ namespace PermisoOperacion.Tests
 
         public void Dispose()
         {
+            // Windows a test left open would still follow the persons of the next test's application.
+            foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList()) f.Dispose();
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             try { Directory.Delete(Carpeta, true); } catch (IOException) { }
         }

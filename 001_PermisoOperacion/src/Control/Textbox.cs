@@ -111,8 +111,8 @@ namespace PermisoOperacion.Control
     }
 
     /// <summary>
-    /// A decimal number; "." and "," typed become the decimal mark of the current culture, which
-    /// is the one the readers parse with.
+    /// A decimal number with the decimal mark of the current culture (the comma of es-CL), typed
+    /// once; the readers parse with that culture, in which a dot groups thousands.
     /// </summary>
     public class Decimal : CampoNumerico
     {
@@ -121,12 +121,7 @@ namespace PermisoOperacion.Control
 
         protected override bool Permitido(KeyPressEventArgs e)
         {
-            if (e.KeyChar == '.' || e.KeyChar == ',')
-            {
-                if (caja.Text.Contains(Marca)) return false;
-                e.KeyChar = Marca[0];
-                return true;
-            }
+            if (e.KeyChar.ToString() == Marca) return !caja.Text.Contains(Marca);
             return char.IsDigit(e.KeyChar) || e.KeyChar == '-';
         }
 

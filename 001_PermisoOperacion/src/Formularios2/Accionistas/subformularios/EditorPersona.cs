@@ -66,6 +66,8 @@ namespace PermisoOperacion.Formularios2.Accionistas.subformularios
             Fila("Profesión", tbProfesion);
             Fila("Es controlador", chControlador);
             if (pedirPorcentaje) Fila("Porcentaje de participación", tbPorcentaje);
+            // As in PersonaExistente: digits and one comma, the decimal mark the share is read with.
+            tbPorcentaje.KeyPress += (s, e) => e.Handled = !char.IsControl(e.KeyChar) && !char.IsDigit(e.KeyChar) && (e.KeyChar != ',' || tbPorcentaje.Text.Contains(","));
             tabla.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
             tabla.RowCount++;
             var btAceptar = new Button { Text = "Aceptar", AutoSize = true };
