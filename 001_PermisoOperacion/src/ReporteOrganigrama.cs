@@ -130,7 +130,7 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                continue;
+                                // A failed lookup leaves the cell empty, and j still advances.
                             }
                         }
 
@@ -157,7 +157,7 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                continue;
+                                // A failed lookup leaves the cell empty, and j still advances.
                             }
                         }
 
@@ -214,10 +214,10 @@ namespace PermisoOperacion
                     // and then picked out.
                     Element tr_cuerpo = NSoup.NSoupClient.Parse("<table><tbody><tr><td></td><td></td><td></td><td></td><td></td></tr></tbody></table>").Select("tr").First;
 
-                    // These cells are set with Html, not Text, so file names, type names and
-                    // hashes are inserted as markup without escaping.
+                    // The file name is set as text, so it is escaped; the type name, size and
+                    // hash are inserted as markup.
                     tr_cuerpo.Select("td").Eq(0).Html(tipo.nombre_archivo);
-                    tr_cuerpo.Select("td").Eq(1).Html(item.nombre_archivo);
+                    tr_cuerpo.Select("td").Eq(1).Text(item.nombre_archivo);
                     tr_cuerpo.Select("td").Eq(2).Html(item.tamaño.ToString());
                     tr_cuerpo.Select("td").Eq(3).Html(item.md5);
                     try
@@ -328,7 +328,7 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                continue;
+                                // A failed lookup leaves the cell empty, and j still advances.
                             }
                         }
 
@@ -353,7 +353,7 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                continue;
+                                // A failed lookup leaves the cell empty, and j still advances.
                             }
                         }
 
@@ -580,11 +580,10 @@ namespace PermisoOperacion
 
             foreach (PersonaDTO persona in PermisoOperacionNegocio.BussinessObjects.PersonaBO.ObtenerPersonasPorNivel(nivel - 1, 1).Where(per => per.tipo_persona == 2).ToList())
             {
-                // Names and titles are concatenated without escaping, so their text is inserted
-                // into the markup as-is.
-                table += "<tr><td> " + GenerarTablaPersonasMalla(PermisoOperacionNegocio.BussinessObjects.PersonaBO.ObtenerPersonasPorNivel(nivel, 1, persona.id), "Accionistas de " + persona.nombre) + " </td></tr>";
-                table += "<tr><td> " + GenerarTablaPersonasMalla(PermisoOperacionNegocio.BussinessObjects.PersonaBO.ObtenerPersonasPorNivel(nivel, 2, persona.id), "Gerentes de " + persona.nombre) + " </td></tr>";
-                table += "<tr><td> " + GenerarTablaPersonasMalla(PermisoOperacionNegocio.BussinessObjects.PersonaBO.ObtenerPersonasPorNivel(nivel, 3, persona.id), "Directores de " + persona.nombre) + " </td></tr>";
+                // Names are encoded before they go into the titles.
+                table += "<tr><td> " + GenerarTablaPersonasMalla(PermisoOperacionNegocio.BussinessObjects.PersonaBO.ObtenerPersonasPorNivel(nivel, 1, persona.id), "Accionistas de " + ReporteUtils.CodificarHtml(persona.nombre)) + " </td></tr>";
+                table += "<tr><td> " + GenerarTablaPersonasMalla(PermisoOperacionNegocio.BussinessObjects.PersonaBO.ObtenerPersonasPorNivel(nivel, 2, persona.id), "Gerentes de " + ReporteUtils.CodificarHtml(persona.nombre)) + " </td></tr>";
+                table += "<tr><td> " + GenerarTablaPersonasMalla(PermisoOperacionNegocio.BussinessObjects.PersonaBO.ObtenerPersonasPorNivel(nivel, 3, persona.id), "Directores de " + ReporteUtils.CodificarHtml(persona.nombre)) + " </td></tr>";
             }
 
             table += "</table>";
@@ -637,24 +636,24 @@ namespace PermisoOperacion
                 // person type in parentheses, for example "(X)".
                 gerenteApoderado = persona.gerente_apoderado == null ? "" : persona.gerente_apoderado;
 
-                gerenteApoderado = gerenteApoderado != "" ? " (" + gerenteApoderado + ")" : "";
+                gerenteApoderado = gerenteApoderado != "" ? " (" + ReporteUtils.CodificarHtml(gerenteApoderado) + ")" : "";
 
-                table += "<tr><td class=\"td_listas\">" + persona.numero_identificacion + "</td>" +
-                    "<td class=\"td_listas\">" + persona.tipo_identificacion + "</td>" +
-                    "<td class=\"td_listas\">" + persona.nombre + "</td>" +
+                table += "<tr><td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.numero_identificacion) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.tipo_identificacion) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.nombre) + "</td>" +
                     "<td class=\"td_listas\">" + Utils.ObtenerTipoPersona(persona.tipo_persona) + gerenteApoderado + "</td>" +
                     "<td class=\"td_listas\">" + persona.porcentaje.ToString() + "% </td>" +
                     "<td class=\"td_listas\">" + persona.porcentaje_absoluto.ToString() + "% </td>" +
-                    "<td class=\"td_listas\">" + persona.domicilio + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.domicilio) + "</td>" +
                     "<td class=\"td_listas\">" + persona.num_acciones_suscritas.ToString() + "</td>" +
                     "<td class=\"td_listas\">" + persona.cap_suscrito_en_sociedad.ToString() + "</td>" +
                     "<td class=\"td_listas\">" + persona.cap_pagado_en_sociedad_postulante.ToString() + "</td>" +
                     "<td class=\"td_listas\">" + (persona.es_controlador == 1 ? "Sí" : "No") + "</td>" +
-                    "<td class=\"td_listas\">" + persona.pais_nacionalidad + "</td>" +
-                    "<td class=\"td_listas\">" + persona.pais_residencia + "</td>" +
-                    "<td class=\"td_listas\">" + persona.fecha_nacimiento + "</td>" +
-                    "<td class=\"td_listas\">" + persona.estado_civil + "</td>" +
-                    "<td class=\"td_listas\">" + persona.profesion + "</td></tr>";
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.pais_nacionalidad) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.pais_residencia) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.fecha_nacimiento) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.estado_civil) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.profesion) + "</td></tr>";
             }
 
             table += "</table>";
@@ -687,9 +686,9 @@ namespace PermisoOperacion
             foreach (PersonaDTO persona in personas)
 
             {
-                table += "<tr><td class=\"td_listas\">" + persona.numero_identificacion + "</td>" +
-                    "<td class=\"td_listas\">" + persona.tipo_identificacion + "</td>" +
-                    "<td class=\"td_listas\">" + persona.nombre + "</td>" +
+                table += "<tr><td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.numero_identificacion) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.tipo_identificacion) + "</td>" +
+                    "<td class=\"td_listas\">" + ReporteUtils.CodificarHtml(persona.nombre) + "</td>" +
                     "<td class=\"td_listas\">" + Utils.ObtenerTipoPersona(persona.tipo_persona) + "</td></tr>";
             }
 
@@ -774,7 +773,7 @@ namespace PermisoOperacion
 
                 organigrama1 += "<ul>";
 
-                organigrama1 += "<li><a href=\"#\">Sociedad Postulante<br>" + sociedadPostulante + "</a>";
+                organigrama1 += "<li><a href=\"#\">Sociedad Postulante<br>" + ReporteUtils.CodificarHtml(sociedadPostulante) + "</a>";
 
                 organigrama1 += "<ul>";
 
@@ -782,7 +781,7 @@ namespace PermisoOperacion
                 {
                     // Every li opened here is closed after its child list, so the ul/li nesting
                     // stays balanced whether or not the node has children.
-                    organigrama1 += "<li><a href=\"#\">" + accionista.numero_identificacion + "<br>" + accionista.nombre + "<br>" + accionista.porcentaje_absoluto + "%</a>";
+                    organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionista.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionista.nombre) + "<br>" + accionista.porcentaje_absoluto + "%</a>";
 
                     if (accionista.tipo_persona == 8)
                     {
@@ -795,7 +794,7 @@ namespace PermisoOperacion
                             organigrama1 += "<ul>";
                             foreach (PersonaDTO accionistaHijo1 in accionistasHijo1)
                             {
-                                organigrama1 += "<li><a href=\"#\">" + accionistaHijo1.numero_identificacion + "<br>" + accionistaHijo1.nombre + "<br>" + accionistaHijo1.porcentaje_absoluto + "%</a>";
+                                organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo1.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo1.nombre) + "<br>" + accionistaHijo1.porcentaje_absoluto + "%</a>";
 
                                 if (accionistaHijo1.tipo_persona == 8)
                                 {
@@ -806,7 +805,7 @@ namespace PermisoOperacion
                                         organigrama1 += "<ul>";
                                         foreach (PersonaDTO accionistaHijo2 in accionistasHijo2)
                                         {
-                                            organigrama1 += "<li><a href=\"#\">" + accionistaHijo2.numero_identificacion + "<br>" + accionistaHijo2.nombre + "<br>" + accionistaHijo2.porcentaje_absoluto + "%</a>";
+                                            organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo2.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo2.nombre) + "<br>" + accionistaHijo2.porcentaje_absoluto + "%</a>";
 
                                             if (accionistaHijo2.tipo_persona == 8)
                                             {
@@ -817,7 +816,7 @@ namespace PermisoOperacion
                                                     organigrama1 += "<ul>";
                                                     foreach (PersonaDTO accionistaHijo3 in accionistasHijo3)
                                                     {
-                                                        organigrama1 += "<li><a href=\"#\">" + accionistaHijo3.numero_identificacion + "<br>" + accionistaHijo3.nombre + "<br>" + accionistaHijo3.porcentaje_absoluto + "%</a>";
+                                                        organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo3.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo3.nombre) + "<br>" + accionistaHijo3.porcentaje_absoluto + "%</a>";
 
                                                         if (accionistaHijo3.tipo_persona == 8)
                                                         {
@@ -828,7 +827,7 @@ namespace PermisoOperacion
                                                                 organigrama1 += "<ul>";
                                                                 foreach (PersonaDTO accionistaHijo4 in accionistasHijo4)
                                                                 {
-                                                                    organigrama1 += "<li><a href=\"#\">" + accionistaHijo4.numero_identificacion + "<br>" + accionistaHijo4.nombre + "<br>" + accionistaHijo4.porcentaje_absoluto + "%</a>";
+                                                                    organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo4.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo4.nombre) + "<br>" + accionistaHijo4.porcentaje_absoluto + "%</a>";
 
                                                                     if (accionistaHijo4.tipo_persona == 8)
                                                                     {
@@ -839,7 +838,7 @@ namespace PermisoOperacion
                                                                             organigrama1 += "<ul>";
                                                                             foreach (PersonaDTO accionistaHijo5 in accionistasHijo5)
                                                                             {
-                                                                                organigrama1 += "<li><a href=\"#\">" + accionistaHijo5.numero_identificacion + "<br>" + accionistaHijo5.nombre + "<br>" + accionistaHijo5.porcentaje_absoluto + "%</a>";
+                                                                                organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo5.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo5.nombre) + "<br>" + accionistaHijo5.porcentaje_absoluto + "%</a>";
 
                                                                                 if (accionistaHijo5.tipo_persona == 8)
                                                                                 {
@@ -850,7 +849,7 @@ namespace PermisoOperacion
                                                                                         organigrama1 += "<ul>";
                                                                                         foreach (PersonaDTO accionistaHijo6 in accionistasHijo6)
                                                                                         {
-                                                                                            organigrama1 += "<li><a href=\"#\">" + accionistaHijo6.numero_identificacion + "<br>" + accionistaHijo6.nombre + "<br>" + accionistaHijo6.porcentaje_absoluto + "%</a>";
+                                                                                            organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo6.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo6.nombre) + "<br>" + accionistaHijo6.porcentaje_absoluto + "%</a>";
                                                                                             if (accionistaHijo6.tipo_persona == 8)
                                                                                             {
                                                                                                 var accionistasHijo7 = PersonaBO.ObtenerPersonasPorNivelId(5, 1, accionistaHijo6.id).ToList();
@@ -862,7 +861,7 @@ namespace PermisoOperacion
                                                                                                     {
                                                                                                         // At the deepest level nodes are not expanded
                                                                                                         // further, even if they are tipo_persona 8.
-                                                                                                        organigrama1 += "<li><a href=\"#\">" + accionistaHijo7.numero_identificacion + "<br>" + accionistaHijo7.nombre + "<br>" + accionistaHijo7.porcentaje_absoluto + "%</a>";
+                                                                                                        organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo7.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo7.nombre) + "<br>" + accionistaHijo7.porcentaje_absoluto + "%</a>";
                                                                                                         organigrama1 += "</li>";
                                                                                                     }
                                                                                                     organigrama1 += "</ul>";

@@ -124,7 +124,7 @@ namespace PermisoOperacion
         /// Null becomes null before encoding; every value shown as cell text in string-built tables
         /// must pass through here, because those strings are inserted as HTML.
         /// </summary>
-        private static string CodificarHtml(object valor)
+        internal static string CodificarHtml(object valor)
         {
             return WebUtility.HtmlEncode(valor?.ToString());
         }
@@ -203,10 +203,8 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                // On a lookup failure the cell is not appended and index does not
-                                // advance, so the following values are paired with the header of
-                                // the skipped one.
-                                continue;
+                                // On a lookup failure the cell stays empty, and index still
+                                // advances, so the following values keep their own headers.
                             }
                         }
                     }
@@ -229,9 +227,8 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                // Same as above: a failed person lookup leaves this cell out and
-                                // keeps index where it is.
-                                continue;
+                                // Same as above: a person that is no longer there leaves this cell
+                                // empty.
                             }
                         }
 
@@ -308,9 +305,8 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                // A failed lookup skips the whole row, including its name cell,
-                                // and index does not advance.
-                                continue;
+                                // A failed lookup leaves the value empty; the row keeps its name
+                                // cell and index still advances.
                             }
                         }
                     }
@@ -331,7 +327,6 @@ namespace PermisoOperacion
                             }
                             catch (Exception)
                             {
-                                continue;
                             }
                         }
                     }
@@ -681,7 +676,7 @@ namespace PermisoOperacion
             .WithGlobalSetting("margin.top", "1cm")
             .WithGlobalSetting("margin.bottom", "1.5cm")
             .WithGlobalSetting("margin.left", "1cm")
-            .WithGlobalSetting("margin.rigth", "1cm")
+            .WithGlobalSetting("margin.right", "1cm")
             .Content();
 
             File.WriteAllBytes(Path, pdf);

@@ -17,12 +17,10 @@ namespace PermisoOperacionDatos
             using (var ctx = new PermisoOperacionEntities())
             {
                 var objCtx = ((IObjectContextAdapter)ctx).ObjectContext;
-                // A null key makes SQLite assign the next autoincrement value. The trailing select
-                // gives ExecuteStoreQuery a row to read.
-                objCtx.ExecuteStoreQuery<long>("insert into correlativoPJ values (null); select 0; ").FirstOrDefault();
-                // Reads the counter SQLite keeps for this table. For example, after three inserts
-                // seq is 3.
-                return (objCtx.ExecuteStoreQuery<long>("select seq from sqlite_sequence where name = 'correlativoPJ'; ").FirstOrDefault());
+                // A null key makes SQLite assign the next autoincrement value. The select in the
+                // same command reads the key this insert got, so for example after three inserts it
+                // is 3, and another caller's insert cannot come in between.
+                return (objCtx.ExecuteStoreQuery<long>("insert into correlativoPJ values (null); select last_insert_rowid(); ").FirstOrDefault());
             }
         }
 
@@ -35,8 +33,7 @@ namespace PermisoOperacionDatos
             using (var ctx = new PermisoOperacionEntities())
             {
                 var objCtx = ((IObjectContextAdapter)ctx).ObjectContext;
-                objCtx.ExecuteStoreQuery<long>("insert into correlativoSP values (null); select 0; ").FirstOrDefault();
-                return (objCtx.ExecuteStoreQuery<long>("select seq from sqlite_sequence where name = 'correlativoSP'; ").FirstOrDefault());
+                return (objCtx.ExecuteStoreQuery<long>("insert into correlativoSP values (null); select last_insert_rowid(); ").FirstOrDefault());
             }
 
         }

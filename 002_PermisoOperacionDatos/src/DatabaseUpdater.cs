@@ -34,6 +34,8 @@ namespace PermisoOperacionDatos
 
                 if (dbVersion == 1)
                 {
+                    // The scripts and the new version are committed together, or not at all.
+                    using (var transaccion = ctx.Database.BeginTransaction())
                     {
                         List<string> myFiles = new List<string>();
                         // The path is relative, so the scripts folder is looked up from the
@@ -50,20 +52,22 @@ namespace PermisoOperacionDatos
                             {
                                 // Encoding.Default is the system ANSI code page, so script text
                                 // must be saved in that encoding.
-                                string concollection = new StreamReader(myFiles[i], Encoding.Default).ReadToEnd();
+                                string concollection = File.ReadAllText(myFiles[i], Encoding.Default);
                                 // The whole file is sent as one command text, so a file may hold
                                 // several statements.
                                 objCtx.ExecuteStoreQuery<int>(concollection).FirstOrDefault();
                             }
                             catch (Exception)
                             {
-                                // A failing script is counted and the loop moves on to the next
-                                // file.
+                                // A failing script is counted and rethrown: the upgrade is rolled
+                                // back, the version stays 1, and the caller is told.
                                 e++;
+                                throw;
                             }
                         }
 
                         objCtx.ExecuteStoreQuery<long>("PRAGMA user_version = 3; select 0;").FirstOrDefault();
+                        transaccion.Commit();
                     }
                 }
             }

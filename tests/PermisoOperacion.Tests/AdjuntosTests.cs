@@ -32,7 +32,9 @@ namespace PermisoOperacion.Tests
         {
             string origen = Origen();
             string primero = Adjuntar(origen);
-            string segundo = Adjuntar(origen);
+            string segundo;
+            using (File.Open(origen, FileMode.Open, FileAccess.Read, FileShare.Read)) // still open in the program that shows it
+                segundo = Adjuntar(origen);
 
             Assert.Equal(Carpeta + "archivos/4/informe.pdf", primero);
             Assert.Equal(Carpeta + "archivos/4/informe(1).pdf", segundo);

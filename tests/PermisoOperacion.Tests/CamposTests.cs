@@ -127,6 +127,11 @@ namespace PermisoOperacion.Tests
             Assert.Equal(obra.ToString(), Guardado(88));
             Assert.Equal("Casino", FormularioListaBO.ObtenerValorCampoRelacionado(obra, 0));
 
+            long sociedad = FormularioListaBO.AgregarNuevoRegistro(96);
+            FormularioListaBO.AgregarValores(sociedad, new[] { "Casinos Andinos SA", "Chile", "5", "", "" });
+            var razon = Entrada<ComboBox>(Abrir(6), 60);
+            Assert.Equal(new[] { "", "Casinos Andinos SA" }, razon.Items.Cast<object>().Select(razon.GetItemText));
+
             var g = Abrir(3);
             Elegir(g, 31, "1-9 (RUT) | Ana");
             Elegir(g, 30, "1-9 (RUT) | Ana");
@@ -202,6 +207,7 @@ namespace PermisoOperacion.Tests
         [Fact]
         public void CambiarElRegimenGuardaYRecargaElFormulario()
         {
+            PermisoOperacionDatos.DAO.FormularioGrillaDAO.GuardarValor(324, null); // 1.1's regime not answered yet
             var f = Abrir(2);
             bool recargado = false;
             f.Reload += (s, e) => recargado = true;

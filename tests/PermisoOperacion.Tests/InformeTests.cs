@@ -40,6 +40,25 @@ namespace PermisoOperacion.Tests
         }
 
         [Fact]
+        public void UnaPersonaYaBorradaDejaSuCeldaVaciaEnLasListasDelInforme()
+        {
+            using (var m = new PermisoOperacionDatos.PermisoOperacionEntities())
+            {
+                // Column 1 of list 20 and of the vertical list 192 hold a person.
+                foreach (var e in m.lista_encabezados.Where(e => (e.id_campo == 20 || e.id_campo == 192) && e.num_campo == 1)) e.tipo = "comboboxpersonas";
+                m.SaveChanges();
+            }
+            long borrada = PersonaBO.InsertarPersona(new PersonaDTO { nombre = "Ana", numero_identificacion = "1-9", tipo_identificacion = "RUT", tipo_persona = 4 });
+            PersonaBO.LimpiarPersona(borrada);
+            FormularioListaBO.AgregarValores(FormularioListaBO.AgregarNuevoRegistro(20), new[] { "Empresa Lista Ltda.", borrada.ToString(), "Chile", "Socia", "10", "" });
+            FormularioListaBO.AgregarValores(FormularioListaBO.AgregarNuevoRegistro(192), new[] { "Museo", borrada.ToString(), "500", "0", "" });
+            ReporteUtils.GenerarHTML(Carpeta + "informe.html", ReporteUtils.GenerarReporte(), "");
+            string html = File.ReadAllText(Carpeta + "informe.html");
+            Assert.Contains("<td>Empresa Lista Ltda.</td><td></td><td>Chile</td><td>Socia</td><td>10</td>", html);
+            Assert.Contains("Inversión estimada (UF)</td><td class=\"lista_tipo_dos_td2\">500</td>", html);
+        }
+
+        [Fact]
         public void OrganigramaMuestraPostulanteYAccionista()
         {
             Datos();
@@ -47,6 +66,9 @@ namespace PermisoOperacion.Tests
             Assert.Contains("Sociedad Postulante<br>Sociedad Prueba S.A.", html);
             Assert.Contains("11111111-1<br>Accionista Uno<br>60,5%", html);
             ReporteOrganigrama.GenerarPDF(Carpeta + "malla.pdf", html, "");
+            PersonaBO.AgregarPersonaANivel(PersonaBO.InsertarPersona(new PersonaDTO { nombre = "Inversiones <Norte>", numero_identificacion = "2-7",
+                tipo_identificacion = "RUT", tipo_persona = 8 }), 0, 1, 0, "20", "20");
+            Assert.Contains("2-7<br>Inversiones &lt;Norte&gt;<br>20%", ReporteOrganigrama.GenerarReporte()); // a name is shown as typed
             Assert.StartsWith("%PDF", File.ReadAllText(Carpeta + "malla.pdf"));
         }
 

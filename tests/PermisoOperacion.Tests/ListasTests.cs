@@ -139,6 +139,36 @@ namespace PermisoOperacion.Tests
         }
 
         [Fact]
+        public void UnaPersonaExistenteCuyoPorcentajeSeBorroNoSeAgregaALaPostulante()
+        {
+            long ana = NuevaPersona(4, "Ana");
+            var malla = Mostrar((MallaSocietaria)Utils.ObtenerCampo("malla"));
+            malla.SetValor(null);
+            string aviso = null;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var avisos = Application.OpenForms.Cast<Form>().Where(v => v.GetType().Name.Contains("MessageBox")).ToList();
+                    foreach (var m in avisos) { aviso = "mostrado"; m.Close(); }
+                    foreach (var f in Application.OpenForms.OfType<PersonaExistente>().Where(f => avisos.Count == 0).ToList())
+                    {
+                        var controles = CamposTests.Todos(f).ToList();
+                        if (aviso != null) { controles.OfType<Button>().Single(b => b.Text == "Cancelar").PerformClick(); continue; }
+                        controles.OfType<TextBox>().Single().Text = "30";
+                        controles.OfType<TextBox>().Single().Text = "";
+                        controles.OfType<DataGridView>().Single().Rows.Cast<DataGridViewRow>().Single(r => (long)r.Cells["id"].Value == ana).Selected = true;
+                        f.BeginInvoke((System.Action)controles.OfType<Button>().Single(b => b.Text == "Agregar").PerformClick);
+                    }
+                };
+                timer.Start();
+                typeof(GrillaPersonas).GetMethod("AgregarExistente", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(malla.Accionistas, null);
+            }
+            Assert.Equal("mostrado", aviso);
+            Assert.Empty(PersonaBO.ObtenerPersonasPorNivel(0, 1, 0));
+        }
+
+        [Fact]
         public void MallaGuardaElPorcentajeQueEsperanLasValidaciones()
         {
             // The shareholder validations expand shareholders of type 2.

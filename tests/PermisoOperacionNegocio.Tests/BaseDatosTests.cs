@@ -32,11 +32,16 @@ namespace PermisoOperacionNegocio.Tests
             try
             {
                 File.WriteAllText("BD/scripts/1.sql", "CREATE TABLE prueba_script (a INTEGER); select 0;");
-                File.WriteAllText("BD/scripts/2.sql", "esto no es sql"); // a failing script is passed over
+                File.WriteAllText("BD/scripts/2.sql", "esto no es sql");
                 DatabaseUpdater.ActualizaBD();
                 Assert.Equal(0, Sql("select count(*) from sqlite_master where name = 'prueba_script'"));
 
+                // A failing script is reported, and the upgrade is undone and left to run again.
                 Sql("PRAGMA user_version = 1; select 0;");
+                Assert.ThrowsAny<System.Exception>(() => DatabaseUpdater.ActualizaBD());
+                Assert.Equal(0, Sql("select count(*) from sqlite_master where name = 'prueba_script'"));
+                Assert.Equal(1, Sql("PRAGMA user_version"));
+                File.Delete("BD/scripts/2.sql");
                 DatabaseUpdater.ActualizaBD();
             }
             finally { Directory.Delete("BD/scripts", true); }

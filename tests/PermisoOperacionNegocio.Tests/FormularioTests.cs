@@ -42,10 +42,13 @@ namespace PermisoOperacionNegocio.Tests
             Assert.DoesNotContain(excluida, condiciones);
             Assert.Contains(condiciones, c => string.IsNullOrEmpty(c));
             // Its required fields are read with the commune saved in field 5, and only those of that condition.
+            // A required field with no condition, shown for every commune, is required for every commune too.
+            Agregar(Campo(9020, "textbox", formulario: 11, requerido: 1));
             FormularioGrillaDAO.GuardarValor(5, comuna);
             var requeridos = FormularioGrillaDAO.ObtenerCamposRequeridos(11);
-            Assert.NotEmpty(requeridos);
-            Assert.All(requeridos, c => Assert.Equal(incluida, c.condiciones_especiales));
+            Assert.Contains(requeridos, c => c.condiciones_especiales == incluida);
+            Assert.Contains(requeridos, c => c.id == 9020);
+            Assert.All(requeridos, c => Assert.Contains(c.condiciones_especiales, new[] { incluida, null }));
         }
 
         [Theory]

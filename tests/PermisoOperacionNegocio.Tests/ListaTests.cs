@@ -14,7 +14,9 @@ namespace PermisoOperacionNegocio.Tests
         /// <summary>List field 9100: name, amount and a nested list (header 9103); records A (10) and B (7).</summary>
         public ListaTests()
         {
-            Agregar(Campo(9100, "lista"), Encabezado(9101, 0, "textbox"), Encabezado(9102, 1, "numero"), Encabezado(9103, 2, "lista_rec"));
+            Agregar(Campo(9100, "lista"), Encabezado(9101, 0, "textbox"), Encabezado(9102, 1, "numero"), Encabezado(9103, 2, "lista_rec"),
+                    new lista_encabezados { id = 9104, id_campo = 9100, id_encabezado = 9103, num_campo = 1, tipo = "lista_rec", visible = 0 },
+                    new lista_encabezados { id = 9105, id_campo = 9100, id_encabezado = 9104, num_campo = 1, tipo = "lista_rec", visible = 0 });
             a = Registro("Obra A", "10");
             b = Registro("Obra B", "5");
             ActualizarValor(b, 1, "7");
@@ -68,14 +70,23 @@ namespace PermisoOperacionNegocio.Tests
         public void EliminarQuitaElRegistroYSusSubregistros()
         {
             var s1 = SubRegistro(a, "1"); var s2 = SubRegistro(a, "2");
+            // Sub-records hold records of their own nested lists (headers 9104 and 9105).
+            var n1 = AgregarNuevoRegistroRecursivo(9104, s1); AgregarValores(n1, new[] { "x", "" });
+            var g1 = AgregarNuevoRegistroRecursivo(9105, n1); AgregarValores(g1, new[] { "z", "" });
+            var n2 = AgregarNuevoRegistroRecursivo(9104, s2); AgregarValores(n2, new[] { "y", "" });
             EliminarRegistroRecursivo(s1);
             Assert.Equal(s2, ObtenerRegistrosRecursivos(9103, a).Single().id);
+            Assert.Empty(ObtenerRegistrosRecursivos(9104, s1));
+            Assert.Empty(ObtenerRegistrosRecursivos(9105, n1));
+            Assert.Empty(ObtenerValoresRegistro(g1));
 
             EliminarRegistro(a);
             Assert.Equal(b, ObtenerRegistros(9100).Single().id);
             Assert.Equal("Registro eliminado", ObtenerValorCampoRelacionado(a, 0));
             Assert.Empty(ObtenerRegistrosRecursivos(9103, a));
             Assert.Empty(ObtenerValoresRegistro(s2));
+            Assert.Empty(ObtenerRegistrosRecursivos(9104, s2));
+            Assert.Empty(ObtenerValoresRegistro(n2));
         }
 
         [Fact]

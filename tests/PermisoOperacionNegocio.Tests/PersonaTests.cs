@@ -62,6 +62,16 @@ namespace PermisoOperacionNegocio.Tests
         }
 
         [Fact]
+        public void ElTotalSumaLosPorcentajesYElEstadoSeGuardaParaTodos()
+        {
+            InsertarPersona(new PersonaDTO { nombre = "Ana", tipo_persona = 1, porcentaje_absoluto = 25m });
+            PermisoOperacionDatos.DAO.PersonaDAO.InsertarPersona(new PermisoOperacionDatos.persona { nombre = "Sin porcentaje", tipo_persona = 1 });
+            Assert.Equal(25, PorcentajeTotal());
+            ActualizarEstadoPersona("S");
+            Assert.Equal("S", TraerEstadoPersona());
+        }
+
+        [Fact]
         public void SinPersonaOSinFilaDeNivelNoSeGuardaElPorcentaje()
         {
             long ana = Persona("Ana");

@@ -89,6 +89,14 @@ namespace PermisoOperacionNegocio.Tests
         }
 
         [Fact]
+        public void UnaReglaDeColumnaConTextoComparaElTexto()
+        {
+            FormularioListaBO.AgregarValores(FormularioListaBO.AgregarNuevoRegistro(9302), new[] { "Obra", "1", "1", "" });
+            Agregar(Regla(9001, "valor", "9302", "num_campo=", "Obra", num_campo: 0));
+            Assert.Contains("regla 9001", Observaciones("10"));
+        }
+
+        [Fact]
         public void ReglaDeScript()
         {
             Agregar(Regla(9001, "script", null, "ReturnValue = Form.ObtenerValorDecimal(9301) > 10 && Form.ObtenerRegistroLista(9302).Count == 2;"));

@@ -60,13 +60,14 @@ namespace PermisoOperacion.Control
         {
             InitializeComponent();
             List <ComboItem> listaCombobox = PermisoOperacionNegocio.BussinessObjects.FormularioListaBO.ObtenerListaRazonSocial();
+            // The blank choice goes in before binding, since the combo does not see later changes
+            // to a plain list.
+            listaCombobox.Insert(0, new ComboItem { Value = 0, Text = "" });
             comboBox1.DataSource = listaCombobox;
             // Value and display are both the Text member, so the stored value is the name, not the
             // numeric Value.
             comboBox1.ValueMember = "Text";
             comboBox1.DisplayMember = "Text";
-
-            listaCombobox.Insert(0, new ComboItem { Value = 0, Text = "" });
         }
 
         public long ObtenerID()

@@ -52,7 +52,7 @@ namespace PermisoOperacion.Formularios2
             // The CondicionesEspeciales argument is always overwritten by the stored value of
             // field 5, so a value passed by the caller is never used.
             CondicionesEspeciales = PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerCampo(5).valor;
-            bool isRegimenGeneral = PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerCampo(324).valor.Equals("SI");
+            bool isRegimenGeneral = "SI".Equals(PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerCampo(324).valor);
             // For form 2 only, field 326 overrides the regime flag: any value other than "Régimen
             // General" sets it to true.
             if (NumeroFormulario == 2)

@@ -137,6 +137,7 @@ namespace PermisoOperacion.Formularios2
                 // The copy, hash and database insert run on a task handed to the Cargando dialog,
                 // so the grid cell and the message box are touched from the thread Cargando runs
                 // it on (the UI thread).
+                bool adjuntado = false;
                 Task t = new Task(() =>
                 {
                     string path = Path + System.IO.Path.GetFileName(faa.filename);
@@ -150,23 +151,24 @@ namespace PermisoOperacion.Formularios2
                         path = Path + System.IO.Path.GetFileNameWithoutExtension(faa.filename) + "(" + i.ToString() + ")" + System.IO.Path.GetExtension(faa.filename);
                     }
                     // The destination file is created before the source is opened, so when the
-                    // source cannot be read an empty file is left at the chosen path and no record
-                    // is added.
+                    // source cannot be read the empty file is deleted again and no record is
+                    // added. The source is only read, and other programs may keep it open.
                     using (FileStream f = File.OpenWrite(path))
                     {
                         try
                         {
-                            using (FileStream fi = File.Open(faa.filename, FileMode.Open))
+                            using (FileStream fi = File.Open(faa.filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                             {
                                 fi.CopyTo(f);
                             }
                         }
                         catch (UnauthorizedAccessException ex)
                         {
+                            f.Dispose();
+                            File.Delete(path);
                             MessageBox.Show("El sistema no pudo adjuntar el archivo seleccionado, compruebe que el archivo no se encuentra en un directorio protegido.");
-                            // Returning here skips AgregarArchivo and the count refresh, but the
-                            // success message after the dialog is still shown, because it does not
-                            // depend on how the task ended.
+                            // Returning here skips AgregarArchivo and the count refresh, and the
+                            // success message after the dialog, which depends on adjuntado.
                             return;
                         }
                     }
@@ -181,11 +183,12 @@ namespace PermisoOperacion.Formularios2
                         descripcion = faa.descripcion
                     });
                     c.Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
+                    adjuntado = true;
                 });
                 var c1 = new Cargando("Adjuntando archivo...", t);
 
                 c1.ShowDialog();
-                MessageBox.Show("Archivo adjunto con exito.");
+                if (adjuntado) MessageBox.Show("Archivo adjunto con exito.");
             }
 
         }

@@ -109,19 +109,21 @@ namespace PermisoOperacion.Formularios2
             {
                 // The task is created but not started here; it is handed to Cargando, which shows
                 // a modal wait window for the copy, hash and database insert.
+                string copia = null;
                 Task t = new Task(() =>
                 {
                     // This runs inside the Task body, so the cell is updated from whatever thread
                     // runs the task (Cargando runs it on the UI thread) rather than from the code
                     // after the dialog closes.
-                    if (CopiarYRegistrar(faa, Path, id_catalogo) != null)
+                    copia = CopiarYRegistrar(faa, Path, id_catalogo);
+                    if (copia != null)
                         c.Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
                 });
                 var wnd = new Cargando("Adjuntando archivo...", t);
                 wnd.ShowDialog();
-                // Shown after the wait window closes whatever happened inside the task, including
-                // the early return when the copy is refused.
-                MessageBox.Show("Archivo adjunto con exito.");
+                // Shown only when the file was copied and recorded; a refused copy or a failing
+                // task shows no success.
+                if (copia != null) MessageBox.Show("Archivo adjunto con exito.");
             }
         }
 
@@ -144,16 +146,18 @@ namespace PermisoOperacion.Formularios2
             }
 
             // Opens the destination before the source, so an UnauthorizedAccessException
-            // on the source leaves an empty file in the catalogue folder, and no
-            // ArchivoDTO is recorded for it.
+            // on the source removes the empty copy again, and no ArchivoDTO is recorded. The
+            // source is only read, and other programs may keep it open.
             using (FileStream dest = File.OpenWrite(nombre_final))
             {
                 try
                 {
-                    using (FileStream fuente = File.Open(faa.filename, FileMode.Open)) fuente.CopyTo(dest);
+                    using (FileStream fuente = File.Open(faa.filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)) fuente.CopyTo(dest);
                 }
                 catch (UnauthorizedAccessException) 
                 {
+                    dest.Dispose();
+                    File.Delete(nombre_final);
                     MessageBox.Show("El sistema no pudo adjuntar el archivo seleccionado, compruebe que el archivo no se encuentra en un directorio protegido.");
                     return null;
                 }

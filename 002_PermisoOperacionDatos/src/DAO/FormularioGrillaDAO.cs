@@ -107,8 +107,8 @@ namespace PermisoOperacionDatos.DAO
                             .ToList();
                         }
                     }
-                // Unlike ObtenerFormulario, form 11 here accepts only fields whose condition
-                // matches exactly, so unconditioned required fields are left out of this list.
+                // As in ObtenerFormulario, form 11 takes the fields with no condition and those
+                // whose condition matches the remapped commune.
                 case 11:
                     {
                         if (CondicionesEspeciales == "Arica"
@@ -125,8 +125,8 @@ namespace PermisoOperacionDatos.DAO
                         using (var window = new PermisoOperacionEntities())
                         {
                             return window.campos
-                       .Where(c => c.requerido == 1 && c.numero_formulario == numero_formulario && c.condiciones_especiales ==
-                       comuna).ToList();
+                       .Where(c => c.requerido == 1 && c.numero_formulario == numero_formulario && (c.condiciones_especiales == null
+                       || c.condiciones_especiales == "" || c.condiciones_especiales == comuna)).ToList();
                         }
                     }
                 default:

@@ -104,11 +104,15 @@ namespace PermisoOperacionDatos.DAO
                 // Obtén los IDs de los encabezados que pertenecen al mismo campo que los encabezados del registro que se va a eliminar
                 var encabezadosId = modelo.lista_encabezados.Where(en => en.id_campo == reg.id_campo).Select(le => le.id).ToList();
 
+                // This record and, one generation per pass, the nested rows under it, at any depth.
+                var padresId = new List<long> { id_registro };
+                for (var k = 0; k < padresId.Count; k++) { var padre = padresId[k]; padresId.AddRange(modelo.registro_lista.Where(r => r.id_registro_lista == padre).Select(r => r.id).ToList()); }
+
                 // Obtén todos los registros que tienen un id_encabezado en común con los encabezados del registro que se va a eliminar
-                var registrosHijos = modelo.valores_lista.Where(v => encabezadosId.Contains(v.registro_lista.id_encabezado ?? 0) && v.registro_lista.id_registro_lista == id_registro);
-                // Nested rows are matched by header and by this record as their parent. A nested
+                var registrosHijos = modelo.valores_lista.Where(v => encabezadosId.Contains(v.registro_lista.id_encabezado ?? 0) && padresId.Contains(v.registro_lista.id_registro_lista ?? 0));
+                // Nested rows are matched by header and by a parent under this record. A nested
                 // row with no header is compared as 0.
-                var registrosHijosPadre = modelo.registro_lista.Where(r => encabezadosId.Contains(r.id_encabezado ?? 0) && r.id_registro_lista == id_registro);
+                var registrosHijosPadre = modelo.registro_lista.Where(r => encabezadosId.Contains(r.id_encabezado ?? 0) && padresId.Contains(r.id_registro_lista ?? 0));
 
                 // Elimina los registros hijos
                 modelo.valores_lista.RemoveRange(registrosHijos);
@@ -131,9 +135,10 @@ namespace PermisoOperacionDatos.DAO
                 registro_lista reg = modelo.registro_lista.Where(r => r.id == id_registro).FirstOrDefault();
                 modelo.valores_lista.RemoveRange(reg.valores_lista);
 
-                // This list holds at most id_registro itself, so only the direct children of this
-                // record are matched below. Their own nested rows are not reached.
+                // This list starts with id_registro itself, and each pass adds the nested rows of
+                // the next generation, so rows at any depth under this record are matched below.
                 var registrosId = modelo.registro_lista.Where(en => en.id_campo == reg.id_campo && en.id == id_registro).Select(le => le.id).ToList();
+                for (var k = 0; k < registrosId.Count; k++) { var padre = registrosId[k]; registrosId.AddRange(modelo.registro_lista.Where(r => r.id_registro_lista == padre).Select(r => r.id).ToList()); }
 
                 var registrosHijos = modelo.valores_lista.Where(v => registrosId.Contains(v.registro_lista.id_registro_lista ?? 0));
                 // Nested rows point to their parent through id_registro_lista; a null parent is

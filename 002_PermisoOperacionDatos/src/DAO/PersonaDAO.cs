@@ -265,7 +265,8 @@ namespace PermisoOperacionDatos.DAO
                 // level and relation need repeated calls.
                 persona_nivel p = db.persona_nivel.Where(per => per.id_persona == id_persona && per.nivel == nivel && per.tipo_relacion == tipo).FirstOrDefault();
 
-                // Remover el persona nivel
+                // Remover el persona nivel; a link that does not exist leaves nothing to remove.
+                if (p == null) return;
                 db.persona_nivel.Remove(p);
                 db.SaveChanges();
             }
@@ -396,9 +397,9 @@ namespace PermisoOperacionDatos.DAO
                     var listaAccionistas = db.persona.OrderBy(t => t.id).ToList();
                     foreach (persona item in listaAccionistas)
                     {
-                        // An empty string counts as zero; this also changes the tracked entity,
-                        // but no SaveChanges follows, so nothing is written back.
-                        item.porcentaje_absoluto = (item.porcentaje_absoluto == "" ? "0" : item.porcentaje_absoluto);
+                        // An empty or missing value counts as zero; this also changes the tracked
+                        // entity, but no SaveChanges follows, so nothing is written back.
+                        item.porcentaje_absoluto = (string.IsNullOrEmpty(item.porcentaje_absoluto) ? "0" : item.porcentaje_absoluto);
                         // Double.Parse uses the current culture, so the decimal separator in
                         // stored values must match it or a FormatException is thrown.
                         total = total + Double.Parse(item.porcentaje_absoluto);

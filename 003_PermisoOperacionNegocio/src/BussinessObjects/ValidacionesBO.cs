@@ -235,8 +235,9 @@ namespace PermisoOperacionNegocio.BussinessObjects
                 {
                     // The suffix after the operator prefix is the comparison itself. For example,
                     // "num_campo>=" compares column num_campo of each list row with the rule
-                    // value, and it fires when any single row matches.
-                    if (!ValidarNumeroCampo(v.valor, (long)valor1Long, v.operador.Replace("num_campo", ""), campo.id, (long)v.num_campo))
+                    // value, and it fires when any single row matches. A rule value that is not a
+                    // number goes as 0, since "num_campo=" compares the texts.
+                    if (!ValidarNumeroCampo(v.valor, valor1Long.GetValueOrDefault(), v.operador.Replace("num_campo", ""), campo.id, (long)v.num_campo))
                     {
                         return null;
                     }

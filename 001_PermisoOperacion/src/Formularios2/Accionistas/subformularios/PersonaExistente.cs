@@ -114,7 +114,8 @@ namespace PermisoOperacion.Formularios2.Accionistas.subformularios
                 return;
             }
 
-            if (string.IsNullOrWhiteSpace(lbPorcentaje.Text) && tipo_relacion == 1)
+            // Once a share is typed the label ends in "%", so it is checked without it.
+            if (string.IsNullOrWhiteSpace(lbPorcentaje.Text.Replace("%", "")) && tipo_relacion == 1)
             {
                 MessageBox.Show("Debe ingresar el porcentaje de participación en la sociedad postulante.");
                 return;
