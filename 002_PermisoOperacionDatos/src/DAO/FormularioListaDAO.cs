@@ -104,9 +104,8 @@ namespace PermisoOperacionDatos.DAO
                 // Obtén los IDs de los encabezados que pertenecen al mismo campo que los encabezados del registro que se va a eliminar
                 var encabezadosId = modelo.lista_encabezados.Where(en => en.id_campo == reg.id_campo).Select(le => le.id).ToList();
 
-                // This record and, one generation per pass, the nested rows under it, at any depth.
-                var padresId = new List<long> { id_registro };
-                for (var k = 0; k < padresId.Count; k++) { var padre = padresId[k]; padresId.AddRange(modelo.registro_lista.Where(r => r.id_registro_lista == padre).Select(r => r.id).ToList()); }
+                // This record and the nested rows under it, at any depth.
+                var padresId = AgregarAnidados(modelo, new List<long> { id_registro });
 
                 // Obtén todos los registros que tienen un id_encabezado en común con los encabezados del registro que se va a eliminar
                 var registrosHijos = modelo.valores_lista.Where(v => encabezadosId.Contains(v.registro_lista.id_encabezado ?? 0) && padresId.Contains(v.registro_lista.id_registro_lista ?? 0));
@@ -128,6 +127,20 @@ namespace PermisoOperacionDatos.DAO
 
 
 
+        /// <summary>
+        /// Appends to ids the rows nested under them, one generation per pass, until a generation
+        /// has none, and returns the same list.
+        /// </summary>
+        private static List<long> AgregarAnidados(PermisoOperacionEntities modelo, List<long> ids)
+        {
+            for (var k = 0; k < ids.Count; k++)
+            {
+                var padre = ids[k];
+                ids.AddRange(modelo.registro_lista.Where(r => r.id_registro_lista == padre).Select(r => r.id).ToList());
+            }
+            return ids;
+        }
+
         public static void EliminarRegistroRecursivo(long id_registro)
         {
             using (PermisoOperacionEntities modelo = new PermisoOperacionEntities())
@@ -135,10 +148,9 @@ namespace PermisoOperacionDatos.DAO
                 registro_lista reg = modelo.registro_lista.Where(r => r.id == id_registro).FirstOrDefault();
                 modelo.valores_lista.RemoveRange(reg.valores_lista);
 
-                // This list starts with id_registro itself, and each pass adds the nested rows of
-                // the next generation, so rows at any depth under this record are matched below.
-                var registrosId = modelo.registro_lista.Where(en => en.id_campo == reg.id_campo && en.id == id_registro).Select(le => le.id).ToList();
-                for (var k = 0; k < registrosId.Count; k++) { var padre = registrosId[k]; registrosId.AddRange(modelo.registro_lista.Where(r => r.id_registro_lista == padre).Select(r => r.id).ToList()); }
+                // This list starts with id_registro itself and takes in the nested rows under it, so
+                // rows at any depth under this record are matched below.
+                var registrosId = AgregarAnidados(modelo, modelo.registro_lista.Where(en => en.id_campo == reg.id_campo && en.id == id_registro).Select(le => le.id).ToList());
 
                 var registrosHijos = modelo.valores_lista.Where(v => registrosId.Contains(v.registro_lista.id_registro_lista ?? 0));
                 // Nested rows point to their parent through id_registro_lista; a null parent is
