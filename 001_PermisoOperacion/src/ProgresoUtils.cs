@@ -7,8 +7,8 @@ namespace PermisoOperacion
     {
         public static long obtenerPorcentajeFormulario(int num_formulario)
         {
-            var key = FormularioGrillaBO.ObtenerCampo(5).valor;
-            var campos = FormularioGrillaBO.ObtenerCampos(num_formulario, key, false).Where(c => c.requerido).ToList();
+            var condicionesEspeciales = FormularioGrillaBO.ObtenerCampo(5).valor;
+            var campos = FormularioGrillaBO.ObtenerCampos(num_formulario, condicionesEspeciales, false).Where(c => c.requerido).ToList();
             // List fields count as filled by having registros, not by their valor.
             var camposListas = campos.Where(c => c.tipo_dato == "lista" || c.tipo_dato == "lista_dos").ToList();
             var campos_normales = campos.Where(c => c.tipo_dato != "lista" && c.tipo_dato != "lista_dos").ToList();

@@ -91,7 +91,7 @@ namespace PermisoOperacion {
                 // The cast assumes every CampoBase is also a Windows Forms UserControl; any other
                 // type throws here.
                 foreach (var c in _campos.Where(c => campos.Contains(c.ObtenerID()))) {
-                    ((System.Windows.Forms.UserControl)(object)c).Visible = Visible;
+                    ((System.Windows.Forms.UserControl)c).Visible = Visible;
                 }
             }
             public void BloquearCampos(Boolean Bloquear, params long[] campos) {

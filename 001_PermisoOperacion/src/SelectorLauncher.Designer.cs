@@ -48,7 +48,7 @@ namespace PermisoOperacion
             this.postulacionesListBox.Name = "postulacionesListBox";
             this.postulacionesListBox.Size = new System.Drawing.Size(373, 225);
             this.postulacionesListBox.TabIndex = 0;
-            this.postulacionesListBox.SelectedIndexChanged += new System.EventHandler(this.listBox1_SelectedIndexChanged);
+            this.postulacionesListBox.SelectedIndexChanged += new System.EventHandler(this.postulacionesListBox_SelectedIndexChanged);
             // 
             // label1
             // 

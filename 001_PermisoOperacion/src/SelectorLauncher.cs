@@ -27,16 +27,16 @@ namespace PermisoOperacion
             }
         }
 
-        private void listBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void postulacionesListBox_SelectedIndexChanged(object sender, EventArgs e)
         {
 
         }
 
         private void btCrearPostulacion_Click(object sender, EventArgs e)
         {
-            var dtsp = new DialogTexbox("Ingrese nombre postulación:","Ingresar Postulacion");
-            if(dtsp.ShowDialog() == DialogResult.OK) {
-                var postulacion = dtsp.Texto;
+            var dialogo = new DialogTexbox("Ingrese nombre postulación:","Ingresar Postulacion");
+            if(dialogo.ShowDialog() == DialogResult.OK) {
+                var postulacion = dialogo.Texto;
                 if (String.IsNullOrWhiteSpace(postulacion)) {
                     MessageBox.Show("Debe ingresar un nombre de postulación.");
                     return;

@@ -277,29 +277,29 @@ namespace PermisoOperacion
         {
             if (string.IsNullOrEmpty(aux))
                 return new AuxProperties();
-            AuxProperties o = null;
+            AuxProperties propiedades = null;
             if (!aux.StartsWith("{"))
             {
-                o = new AuxProperties();
-                o.Aux = aux;
-                return o;
+                propiedades = new AuxProperties();
+                propiedades.Aux = aux;
+                return propiedades;
             }
             try
             {
-                o = JsonConvert.DeserializeObject<AuxProperties>(aux);
-                o.OnChange = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(o.OnChange ?? ""));
-                o.TickScript = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(o.TickScript ?? ""));
-                o.ValueScript = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(o.ValueScript ?? ""));
+                propiedades = JsonConvert.DeserializeObject<AuxProperties>(aux);
+                propiedades.OnChange = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(propiedades.OnChange ?? ""));
+                propiedades.TickScript = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(propiedades.TickScript ?? ""));
+                propiedades.ValueScript = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(propiedades.ValueScript ?? ""));
             }
             catch (Exception e)
             {
                 // Any JSON or Base64 failure discards partial results and falls back to the raw
                 // text in Aux.
-                o = new AuxProperties();
-                o.Aux = aux;
+                propiedades = new AuxProperties();
+                propiedades.Aux = aux;
                 log.Error("Error al intentar obtener JSON properties [" + aux + "]", e);
             }
-            return o;
+            return propiedades;
         }
     }
 }

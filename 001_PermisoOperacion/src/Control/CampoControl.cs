@@ -167,13 +167,13 @@ namespace PermisoOperacion.Control
         protected void Cargar(IEnumerable<ComboItem> lista)
         {
             string v = Leer();
-            bool c = cargando;
+            bool estabaCargando = cargando;
             cargando = true;
             items = lista.ToList();
             combo.Items.Clear();
             combo.Items.AddRange(items.Select(i => (object)(i.Text ?? "")).ToArray());
             Seleccionar(v);
-            cargando = c;
+            cargando = estabaCargando;
         }
 
         private string Valor(ComboItem i) { return porId ? i.Value.ToString() : i.Text ?? ""; }

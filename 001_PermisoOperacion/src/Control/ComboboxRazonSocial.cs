@@ -51,7 +51,7 @@ namespace PermisoOperacion.Control
                     return "";
                 }
 
-                return comboBox1.Text.ToString();
+                return comboBox1.Text;
             }
             set { comboBox1.Text = value; }
         }
