@@ -40,28 +40,28 @@ namespace PermisoOperacionDatos
                         List<string> myFiles = new List<string>();
                         // The path is relative, so the scripts folder is looked up from the
                         // process working directory.
-                        string strExeFilePath = @"BD/scripts/*.*";
+                        string patronScripts = @"BD/scripts/*.*";
                         // Scripts run in the order GetFiles returns them, which is not guaranteed
                         // to be sorted. Scripts that depend on earlier ones need names and a
                         // filesystem that keep that order.
-                        myFiles = Directory.GetFiles(Path.GetDirectoryName(strExeFilePath), Path.GetFileName(strExeFilePath)).ToList();
-                        var e = 0;
+                        myFiles = Directory.GetFiles(Path.GetDirectoryName(patronScripts), Path.GetFileName(patronScripts)).ToList();
+                        var errores = 0;
                         for (var i = 0; i < myFiles.Count(); i++)
                         {
                             try
                             {
                                 // Encoding.Default is the system ANSI code page, so script text
                                 // must be saved in that encoding.
-                                string concollection = File.ReadAllText(myFiles[i], Encoding.Default);
+                                string textoScript = File.ReadAllText(myFiles[i], Encoding.Default);
                                 // The whole file is sent as one command text, so a file may hold
                                 // several statements.
-                                objCtx.ExecuteStoreQuery<int>(concollection).FirstOrDefault();
+                                objCtx.ExecuteStoreQuery<int>(textoScript).FirstOrDefault();
                             }
                             catch (Exception)
                             {
                                 // A failing script is counted and rethrown: the upgrade is rolled
                                 // back, the version stays 1, and the caller is told.
-                                e++;
+                                errores++;
                                 throw;
                             }
                         }

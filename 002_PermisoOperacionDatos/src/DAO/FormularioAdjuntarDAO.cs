@@ -64,13 +64,13 @@ namespace PermisoOperacionDatos.DAO
             }
         }
 
-        public static void ActualizarEstadoAdjuntaArchivo(bool b, long id_catalogo_archivo)
+        public static void ActualizarEstadoAdjuntaArchivo(bool no_adjuntara, long id_catalogo_archivo)
         {
             using (PermisoOperacionEntities db = new PermisoOperacionEntities())
             {
                 var catalogo = db.catalogo_archivos.Where(ca => ca.id == id_catalogo_archivo).FirstOrDefault();
                 // The flag is stored as 1 or 0 rather than a boolean column.
-                catalogo.no_adjuntara_archivo = ( b == true ? 1 : 0);
+                catalogo.no_adjuntara_archivo = (no_adjuntara ? 1 : 0);
                 // Null help texts are replaced with empty strings before saving, so after this
                 // call these columns are never null for that entry.
                 catalogo.ayuda = (catalogo.ayuda == null ? "" : catalogo.ayuda);
@@ -90,8 +90,7 @@ namespace PermisoOperacionDatos.DAO
             {
                 // Throws NullReferenceException for an unknown catalogue id instead of returning
                 // false.
-                bool b = db.catalogo_archivos.Where(ca => ca.id == id_catalogo_archivo).FirstOrDefault().no_adjuntara_archivo == 1;
-                return b;
+                return db.catalogo_archivos.Where(ca => ca.id == id_catalogo_archivo).FirstOrDefault().no_adjuntara_archivo == 1;
             }
         }
 
@@ -145,8 +144,8 @@ namespace PermisoOperacionDatos.DAO
             {
                 // Same filter as ObtenerListaCatalago but without ordering, so row order is up to
                 // the database.
-                var archivo = db.catalogo_archivos.Where(ca => ca.tipo == tipoArchivo).ToList();
-                return archivo;
+                var lista = db.catalogo_archivos.Where(ca => ca.tipo == tipoArchivo).ToList();
+                return lista;
             }
         }
 
@@ -154,8 +153,8 @@ namespace PermisoOperacionDatos.DAO
         {
             using (PermisoOperacionEntities db = new PermisoOperacionEntities())
             {
-                var archivo = db.archivos.OrderBy(v => v.nombre_archivo).ToList();
-                return archivo;
+                var lista = db.archivos.OrderBy(v => v.nombre_archivo).ToList();
+                return lista;
             }
         }
     }

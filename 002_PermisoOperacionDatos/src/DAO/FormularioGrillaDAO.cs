@@ -22,12 +22,12 @@ namespace PermisoOperacionDatos.DAO
                     comuna = "TODAS";
                 }
             }
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
                 // Fields with no regional condition always load; otherwise the condition must
                 // equal the remapped region for form 11, or the raw CondicionesEspeciales for any
                 // other form.
-                var lcampos = window.campos.Where(c => c.numero_formulario == num_formulario 
+                var lcampos = db.campos.Where(c => c.numero_formulario == num_formulario 
                                                 && (c.condiciones_especiales == null 
                                                 || c.condiciones_especiales == "" 
                                                 || c.condiciones_especiales == 
@@ -51,23 +51,23 @@ namespace PermisoOperacionDatos.DAO
         }
         public static int ObtenerCantidadFormularios()
         {
-            var oestado_formularios = 0;
-            using (var window = new PermisoOperacionEntities())
+            var cantidadFormularios = 0;
+            using (var db = new PermisoOperacionEntities())
             {
                 // ToList loads every state row only to count them; Count() on the set would count
                 // in the database.
-                oestado_formularios = window.estado_formulario.ToList().Count();
+                cantidadFormularios = db.estado_formulario.ToList().Count();
 
             }
-            return oestado_formularios;
+            return cantidadFormularios;
         }
         public static int ObtenerFormulariosGrabados()
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
                 // "S" is the state counted as saved; GuardarValorCompletado writes whatever state
                 // string it is given.
-                var coutGuardados = window.estado_formulario
+                var coutGuardados = db.estado_formulario
                     .Where(c => c.estado == "S").ToList().Count();
                 return coutGuardados;
 
@@ -77,10 +77,10 @@ namespace PermisoOperacionDatos.DAO
 
         public static estado_formulario ObtenerEstadoFormulario(long numero_formulario)
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
                 // Returns null when the form has no state row; callers must check for that.
-                var oestado_formulario = window.estado_formulario
+                var oestado_formulario = db.estado_formulario
                     .Where(c => c.numero_formulario == numero_formulario)
                     .FirstOrDefault();
 
@@ -99,9 +99,9 @@ namespace PermisoOperacionDatos.DAO
             {
                 case 14:
                     {
-                        using (var window = new PermisoOperacionEntities())
+                        using (var db = new PermisoOperacionEntities())
                         {
-                            return window.campos
+                            return db.campos
                             .Where(c => c.requerido == 1
                                 && c.numero_formulario == numero_formulario)
                             .ToList();
@@ -122,18 +122,18 @@ namespace PermisoOperacionDatos.DAO
                             comuna = "TODAS";
                         }
 
-                        using (var window = new PermisoOperacionEntities())
+                        using (var db = new PermisoOperacionEntities())
                         {
-                            return window.campos
+                            return db.campos
                        .Where(c => c.requerido == 1 && c.numero_formulario == numero_formulario && (c.condiciones_especiales == null
                        || c.condiciones_especiales == "" || c.condiciones_especiales == comuna)).ToList();
                         }
                     }
                 default:
                     {
-                        using (var window = new PermisoOperacionEntities())
+                        using (var db = new PermisoOperacionEntities())
                         {
-                            return window.campos
+                            return db.campos
                        .Where(c => c.requerido == 1
                         && c.numero_formulario == numero_formulario).ToList();
                         }
@@ -144,96 +144,96 @@ namespace PermisoOperacionDatos.DAO
         public static campos ObtenerCampo(long id_campo)
         {
 
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
                 // Returns null when no field has this id.
-                return window.campos.Where(c => c.id == id_campo).FirstOrDefault();
+                return db.campos.Where(c => c.id == id_campo).FirstOrDefault();
             }
 
         }
 
         public static List<titulo_formulario> ObtenerFormularios()
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
-                return window.titulo_formulario.ToList();
+                return db.titulo_formulario.ToList();
             }
         }
         public static List<subtitulo_formulario> ObtenerSubtitulosFormularios(long id_titulo_formulario)
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
-                return window.subtitulo_formulario.Where(s => s.id_titulo_formulario == id_titulo_formulario).ToList();
+                return db.subtitulo_formulario.Where(s => s.id_titulo_formulario == id_titulo_formulario).ToList();
             }
         }
         public static List<subtitulo_formulario> ObtenerTodosSubtitulosFormularios()
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
-                return window.subtitulo_formulario.ToList();
+                return db.subtitulo_formulario.ToList();
             }
         }
 
         public static void GuardarValor(long id, string valor)
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
-                var campoSeleccionado = window.campos.Where(ca => ca.id == id).FirstOrDefault();
+                var campoSeleccionado = db.campos.Where(ca => ca.id == id).FirstOrDefault();
                 // An unknown field id is ignored without error, and nothing is saved.
                 if (campoSeleccionado == null) return;
 
                 campoSeleccionado.valor = valor;
-                window.SaveChanges();
+                db.SaveChanges();
 
             }
         }
 
         public static void GuardarValorCompletado(long numero_formulario, string estado)
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
-                var campoSeleccionado = window.estado_formulario
+                var estadoFormulario = db.estado_formulario
                     .Where(ca => ca.numero_formulario == numero_formulario).FirstOrDefault();
                 // A form without a state row is ignored; this method never creates one.
-                if (campoSeleccionado == null) return;
+                if (estadoFormulario == null) return;
 
-                campoSeleccionado.estado = estado;
-                window.SaveChanges();
+                estadoFormulario.estado = estado;
+                db.SaveChanges();
 
             }
         }
 
         public static List<dominio> ObtenerDominio(long num_key)
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
-                return window.dominio.Where(d => d.num_key == num_key).ToList();
+                return db.dominio.Where(d => d.num_key == num_key).ToList();
             }
         }
 
         public static List<catalogo_archivos> ObtenerArchivosPorCampo(string id_campo)
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
                 // Documents are read into memory first so the id list can be passed to the second
                 // query; a null id_documento becomes 0 and matches any file with id 0.
-                var Archivos = window.campo_documento.Where(cd => cd.id_campo == id_campo).ToList()
+                var idsDocumentos = db.campo_documento.Where(cd => cd.id_campo == id_campo).ToList()
                     .Select(cd => cd.id_documento.GetValueOrDefault()).ToList();
                 // Contains turns into an IN filter on the id list; an empty list gives an empty
                 // result.
-                return window.catalogo_archivos.Where(a => Archivos.Contains(a.id)).ToList();
+                return db.catalogo_archivos.Where(a => idsDocumentos.Contains(a.id)).ToList();
             }
         }
 
         public static List<long> ObtenerNumerosDeFormulario()
         {
-            using (var window = new PermisoOperacionEntities())
+            using (var db = new PermisoOperacionEntities())
             {
                 // Only form numbers 1 to 14 are listed, each once, in ascending order.
-                var numero_formulario = window.campos.Where(v => v.numero_formulario > 0 && v.numero_formulario < 15)
+                var numeros_formulario = db.campos.Where(v => v.numero_formulario > 0 && v.numero_formulario < 15)
                     .Select(v => v.numero_formulario).Distinct().OrderBy(v => v).ToList();
 
-                return numero_formulario;
+                return numeros_formulario;
             }
         }
     }

@@ -25,7 +25,7 @@ namespace PermisoOperacionDatos.DAO
         {
             using (PermisoOperacionEntities modelo = new PermisoOperacionEntities())
             {
-                var consulta = modelo.lista_encabezados.Where(en => en.id_encabezado == id_encabezado).OrderBy(en => en.num_campo); ;
+                var consulta = modelo.lista_encabezados.Where(en => en.id_encabezado == id_encabezado).OrderBy(en => en.num_campo);
                 return consulta.ToList();
             }
         }
@@ -203,7 +203,7 @@ namespace PermisoOperacionDatos.DAO
 
                 foreach (valores_lista registro in registrosValor)
                 {
-                    registro_lista registroLista = new registro_lista();
+                    registro_lista registroLista;
                     // One query runs per matching cell; an entry is null if the parent row is not
                     // found.
                     registroLista = modelo.registro_lista.Where(r => r.id == registro.id_registro).FirstOrDefault();
@@ -242,7 +242,7 @@ namespace PermisoOperacionDatos.DAO
             using (PermisoOperacionEntities modelo = new PermisoOperacionEntities())
             {
                 // An unknown id gives an empty list, not null.
-                return modelo.valores_lista.Where(v => v.id_registro == id_registro).ToList(); ;
+                return modelo.valores_lista.Where(v => v.id_registro == id_registro).ToList();
             }
         }
 
@@ -250,7 +250,7 @@ namespace PermisoOperacionDatos.DAO
         {
             using (PermisoOperacionEntities modelo = new PermisoOperacionEntities())
             {
-                return modelo.valores_lista.Where(v => v.registro_lista.id_campo == id_campo && v.num_campo == num_campo).ToList(); ;
+                return modelo.valores_lista.Where(v => v.registro_lista.id_campo == id_campo && v.num_campo == num_campo).ToList();
             }
         }
 
@@ -314,8 +314,8 @@ namespace PermisoOperacionDatos.DAO
                 // A cell can be gone by the time it is read, so this uses FirstOrDefault and
                 // answers with fixed text instead of throwing.
                 var valoresLista = modelo.valores_lista.Where(v => v.id_registro == id_registro && v.num_campo == num_campo).FirstOrDefault();
-                /// Debido al filtrado automatico en la actividad destinatario recursivo con RazonSocial
-                /// es necesario que verifique si el registro aun existe para evitar la aparacion del error Sequence contains no elements
+                // Debido al filtrado automatico en la actividad destinatario recursivo con RazonSocial
+                // es necesario que verifique si el registro aun existe para evitar la aparacion del error Sequence contains no elements
                 if (valoresLista == null) { return "Registro eliminado"; }
                 return valoresLista.valor;
             }

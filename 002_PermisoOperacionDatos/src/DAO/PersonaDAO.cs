@@ -35,8 +35,8 @@ namespace PermisoOperacionDatos.DAO
         {
             using (PermisoOperacionEntities db = new PermisoOperacionEntities())
             {
-                var persona = db.persona_nivel.Where(p => p.id == id).FirstOrDefault();
-                return persona;
+                var personaNivel = db.persona_nivel.Where(p => p.id == id).FirstOrDefault();
+                return personaNivel;
             }
         }
 
@@ -48,8 +48,8 @@ namespace PermisoOperacionDatos.DAO
         {
             using (PermisoOperacionEntities db = new PermisoOperacionEntities())
             {
-                var persona = db.persona.ToList();
-                return persona;
+                var personas = db.persona.ToList();
+                return personas;
             }
         }
 
@@ -57,14 +57,14 @@ namespace PermisoOperacionDatos.DAO
         /// Traer las personas que cumplan el filtro dinamico
         /// </summary>
         /// <returns>Una lista de personas</returns>
-        public static List<persona> ObtenerPersonasDinamico(String s)
+        public static List<persona> ObtenerPersonasDinamico(String filtro)
         {
             using (PermisoOperacionEntities db = new PermisoOperacionEntities())
             {
                 // The string is parsed as a System.Linq.Dynamic.Core predicate against persona, so
                 // it must name persona members and parse under that syntax or the call throws.
-                var persona = db.persona.Where(s).ToList();
-                return persona;
+                var personas = db.persona.Where(filtro).ToList();
+                return personas;
             }
         }
 
@@ -72,8 +72,8 @@ namespace PermisoOperacionDatos.DAO
         {
             using (PermisoOperacionEntities db = new PermisoOperacionEntities())
             {
-                var persona = db.persona.Where(pn => pn.tipo_persona == tipo).ToList<persona>();
-                return persona;
+                var personas = db.persona.Where(pn => pn.tipo_persona == tipo).ToList<persona>();
+                return personas;
             }
         }
 
@@ -335,8 +335,8 @@ namespace PermisoOperacionDatos.DAO
         {
             using (PermisoOperacionEntities db = new PermisoOperacionEntities())
             {
-                var persona = db.persona_check.Where(pc => pc.id_campo == id_campo && pc.id_persona == id_persona).FirstOrDefault();
-                return persona;
+                var check = db.persona_check.Where(pc => pc.id_campo == id_campo && pc.id_persona == id_persona).FirstOrDefault();
+                return check;
             }
         }
 
@@ -394,8 +394,8 @@ namespace PermisoOperacionDatos.DAO
                 double total = 0;
                 using (PermisoOperacionEntities db = new PermisoOperacionEntities())
                 {
-                    var listaAccionistas = db.persona.OrderBy(t => t.id).ToList();
-                    foreach (persona item in listaAccionistas)
+                    var listaPersonas = db.persona.OrderBy(t => t.id).ToList();
+                    foreach (persona item in listaPersonas)
                     {
                         // An empty or missing value counts as zero; this also changes the tracked
                         // entity, but no SaveChanges follows, so nothing is written back.
@@ -421,7 +421,7 @@ namespace PermisoOperacionDatos.DAO
             {
                 // The update has no WHERE clause, so every persona row gets the same estado; the
                 // trailing select 0 only gives SqlQuery a row to read.
-                long id = db.Database.SqlQuery<long>("update persona set estado = @p0; select 0; ", estado).FirstOrDefault();
+                db.Database.SqlQuery<long>("update persona set estado = @p0; select 0; ", estado).FirstOrDefault();
             }
 
         }
@@ -455,8 +455,8 @@ namespace PermisoOperacionDatos.DAO
                 return personas;
                 }
                 else {
-                    List<persona> accionistas = db.persona_nivel.Where(pn => pn.nivel >= nivel && pn.tipo_relacion == tipo_relacion && pn.persona_padre == id).Select(pn => pn.persona).ToList<persona>();
-                return accionistas;
+                    List<persona> personas = db.persona_nivel.Where(pn => pn.nivel >= nivel && pn.tipo_relacion == tipo_relacion && pn.persona_padre == id).Select(pn => pn.persona).ToList<persona>();
+                return personas;
                 }
             }
         }
@@ -467,8 +467,8 @@ namespace PermisoOperacionDatos.DAO
             {
                 // Reads the value of the campos row with id 2; the result is null when that row is
                 // missing.
-                var campo = db.campos.Where(ca => ca.id == 2).Select(ca => ca.valor).FirstOrDefault();
-                return campo; 
+                var nombreSociedad = db.campos.Where(ca => ca.id == 2).Select(ca => ca.valor).FirstOrDefault();
+                return nombreSociedad; 
             }
         }
     }

@@ -43,8 +43,8 @@ namespace PermisoOperacionDatos.DAO
             {
                 // A null form number is reported as 0, which ObtenerValidacionesRequeridas reads
                 // as the general set rather than a form of its own.
-                List<long> num_formulario = db.validaciones.Select(v => v.num_formulario ?? 0).Distinct().OrderBy(v => v).ToList();
-                return num_formulario;
+                List<long> numeros_formulario = db.validaciones.Select(v => v.num_formulario ?? 0).Distinct().OrderBy(v => v).ToList();
+                return numeros_formulario;
             }
         }
     }
