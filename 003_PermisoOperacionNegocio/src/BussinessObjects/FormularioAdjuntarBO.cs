@@ -28,11 +28,11 @@ namespace PermisoOperacionNegocio.BussinessObjects
                {
                    if (a.ayuda_num.StartsWith("P"))
                    {
-                       posAyuda = "" + a.ayuda_num.Substring(1);
+                       posAyuda = a.ayuda_num.Substring(1);
                    }
                    else
                    {
-                       renAyuda = "" + a.ayuda_num;
+                       renAyuda = a.ayuda_num;
                    }
                }
 
@@ -118,9 +118,9 @@ namespace PermisoOperacionNegocio.BussinessObjects
         }
 
 
-        public static void ActualizarEstadoAdjuntaArchivo(bool b, long id_catalogo_archivo)
+        public static void ActualizarEstadoAdjuntaArchivo(bool no_adjuntara, long id_catalogo_archivo)
         {
-            FormularioAdjuntarDAO.ActualizarEstadoAdjuntaArchivo(b, id_catalogo_archivo);
+            FormularioAdjuntarDAO.ActualizarEstadoAdjuntaArchivo(no_adjuntara, id_catalogo_archivo);
         }
 
         public static  bool ObtenerEstadoAdjuntaArchivo(long id_catalogo_archivo)

@@ -169,20 +169,20 @@ namespace PermisoOperacionNegocio.BussinessObjects
 
         public static List<TituloFormularioDTO> ObtenerTitulosFormulario()
         {
-            var lo_tit_form = FormularioGrillaDAO.ObtenerFormularios();
-            return lo_tit_form.Select(f => new TituloFormularioDTO() { id = f.id, titulo= f.titulo, numero_formulario= f.numero_formulario }).ToList();
+            var titulos = FormularioGrillaDAO.ObtenerFormularios();
+            return titulos.Select(f => new TituloFormularioDTO() { id = f.id, titulo= f.titulo, numero_formulario= f.numero_formulario }).ToList();
         }
 
         public static List<SubtituloFormularioDTO> ObtenerSubTitulosFormulario(long id_titulo_formulario)
         {
-            var lo_subt_form = FormularioGrillaDAO.ObtenerSubtitulosFormularios(id_titulo_formulario);
-            return lo_subt_form.Select(f => new SubtituloFormularioDTO() { id = f.id, nombre = f.nombre, numero_formulario = f.numero_formulario, id_titulo_formulario = f.id_titulo_formulario }).ToList();
+            var subtitulos = FormularioGrillaDAO.ObtenerSubtitulosFormularios(id_titulo_formulario);
+            return subtitulos.Select(f => new SubtituloFormularioDTO() { id = f.id, nombre = f.nombre, numero_formulario = f.numero_formulario, id_titulo_formulario = f.id_titulo_formulario }).ToList();
         }
 
         public static List<SubtituloFormularioDTO> ObtenerTodosSubTitulosFormulario()
         {
-            var lo_subt_form = FormularioGrillaDAO.ObtenerTodosSubtitulosFormularios();
-            return lo_subt_form.Select(f => new SubtituloFormularioDTO() { id = f.id, nombre = f.nombre, numero_formulario = f.numero_formulario, id_titulo_formulario = f.id_titulo_formulario }).ToList();
+            var subtitulos = FormularioGrillaDAO.ObtenerTodosSubtitulosFormularios();
+            return subtitulos.Select(f => new SubtituloFormularioDTO() { id = f.id, nombre = f.nombre, numero_formulario = f.numero_formulario, id_titulo_formulario = f.id_titulo_formulario }).ToList();
         }
 
         public static void GuardarFormularioSimple(List<CampoDTO> campos) {
@@ -205,10 +205,10 @@ namespace PermisoOperacionNegocio.BussinessObjects
 
         public static List<DominioDTO> ObtenerDominio(long num_key)
         {
-            var ld = FormularioGrillaDAO.ObtenerDominio(num_key);
+            var dominios = FormularioGrillaDAO.ObtenerDominio(num_key);
             // num_key from the data row is exposed as key, alongside id and value, so callers can
             // build lookup lists.
-            return ld.Select(d => new DominioDTO() { id = d.id ,key=d.num_key,value=d.value}).ToList();
+            return dominios.Select(d => new DominioDTO() { id = d.id ,key=d.num_key,value=d.value}).ToList();
         }
 
         public static string ObtenerListaDeArchivosPorCampo(string id_campo)

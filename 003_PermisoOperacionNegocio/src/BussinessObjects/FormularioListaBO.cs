@@ -311,9 +311,9 @@ namespace PermisoOperacionNegocio.BussinessObjects
         {
             var ret = 0m;
 
-            foreach (var ru in ObtenerRegistros(id_campo))
+            foreach (var registro in ObtenerRegistros(id_campo))
             {
-                var v = ru.valores.Where(x => x.num_campo == num_campo).FirstOrDefault();
+                var v = registro.valores.Where(x => x.num_campo == num_campo).FirstOrDefault();
 
                 if (v != null)
                 {
@@ -337,13 +337,13 @@ namespace PermisoOperacionNegocio.BussinessObjects
         {
             var ret = 0m;
 
-            foreach (var ru in ObtenerRegistros(id_campo))
+            foreach (var registro in ObtenerRegistros(id_campo))
             {
                 // The header list is re-queried for every top-level record, although it does not
                 // depend on the record.
-                foreach (var ru2 in ObtenerRegistrosRecursivos(ObtenerEncabezados(id_campo).ElementAt((int)num_campo).id, ru.id))
+                foreach (var subregistro in ObtenerRegistrosRecursivos(ObtenerEncabezados(id_campo).ElementAt((int)num_campo).id, registro.id))
                 {
-                    var v = ru2.valores.Where(x => x.num_campo == num_campo2).FirstOrDefault();
+                    var v = subregistro.valores.Where(x => x.num_campo == num_campo2).FirstOrDefault();
                     decimal valor = 0;
                     if (v != null)
                     {
@@ -364,9 +364,9 @@ namespace PermisoOperacionNegocio.BussinessObjects
         {
             var ret = 0m;
 
-            foreach (var ru2 in ObtenerRegistrosRecursivos(idEncabezado, idRegistro))
+            foreach (var subregistro in ObtenerRegistrosRecursivos(idEncabezado, idRegistro))
             {
-                var v = ru2.valores.Where(x => x.num_campo == numCampo).FirstOrDefault();
+                var v = subregistro.valores.Where(x => x.num_campo == numCampo).FirstOrDefault();
                 decimal valor = 0;
                 if (v != null)
                 {
@@ -387,13 +387,13 @@ namespace PermisoOperacionNegocio.BussinessObjects
         {
             var ret = 0m;
 
-            foreach (var ru in ObtenerRegistros(cf.idCampo))
+            foreach (var registro in ObtenerRegistros(cf.idCampo))
             {
-                var v = ru.valores.Where(x => x.num_campo == cf.columnaFiltro).FirstOrDefault();
+                var v = registro.valores.Where(x => x.num_campo == cf.columnaFiltro).FirstOrDefault();
 
                 if (v != null && v.valor == cf.filtro)
                 {
-                    var vsuma = ru.valores.Where(x => x.num_campo == cf.columnaSuma).FirstOrDefault();
+                    var vsuma = registro.valores.Where(x => x.num_campo == cf.columnaSuma).FirstOrDefault();
 
                     if (vsuma != null)
                     {

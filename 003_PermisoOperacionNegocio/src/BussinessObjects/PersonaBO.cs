@@ -411,11 +411,11 @@ namespace PermisoOperacionNegocio.BussinessObjects
 
         }
 
-        public static List<PersonaDTO> ObtenerPersonasDinamico(string s)
+        public static List<PersonaDTO> ObtenerPersonasDinamico(string filtro)
         {
             // causa is mapped here, but gerente_apoderado, patrimonio, the passport, PEP and
             // spouse fields are not.
-            return PersonaDAO.ObtenerPersonasDinamico(s).Select(p => new PersonaDTO()
+            return PersonaDAO.ObtenerPersonasDinamico(filtro).Select(p => new PersonaDTO()
             {
                 id = p.id,
                 nombre = p.nombre,

@@ -261,8 +261,8 @@ namespace PermisoOperacionNegocio.BussinessObjects
                     //VALIDACION ARICA-VIÑA
                     if (condiciones_especiales == "AricaViñadelMar" && !string.IsNullOrEmpty(campo.valor))
                     {
-                        var ArchivoContradoCols = Convert.ToDateTime(campo.valor);
-                        if (ArchivoContradoCols <= Convert.ToDateTime(v.valor))
+                        var fecha_campo = Convert.ToDateTime(campo.valor);
+                        if (fecha_campo <= Convert.ToDateTime(v.valor))
                         {
                             return null;
                         }
@@ -437,33 +437,30 @@ namespace PermisoOperacionNegocio.BussinessObjects
                 // Assigning v.mensaje changes the rule object itself.
                 if (v.operador.StartsWith("contrato"))
                 {
-                    var str = '|';
-                    string[] str_split = v.mensaje.ToString().Split(str);
-                    var valorOriginal = v.valor;
-                    var valorActual = campo.valor;
-                    bool valido = false;
+                    string[] str_split = v.mensaje.Split('|');
+                    bool hay_observacion = false;
 
-                    var campo_1 = FormularioGrillaBO.ObtenerCampo(80);
+                    var campo_instrumento = FormularioGrillaBO.ObtenerCampo(80);
                     var campo_compra_venta = FormularioGrillaBO.ObtenerCampo(81);
-                    var campo_3 = FormularioGrillaBO.ObtenerCampo(82);
+                    var campo_promesa_compra_venta = FormularioGrillaBO.ObtenerCampo(82);
 
                     // Fields 80, 81 and 82 are fixed ids. This fires when the type is "Contrato"
                     // and field 81 is blank, or when the type is "Promesa" and field 82 is blank.
                     // When both hold, the "Promesa" message wins because it is set last.
-                    if (campo_1.valor == "Contrato" && campo_compra_venta.valor.Trim() == "")
+                    if (campo_instrumento.valor == "Contrato" && campo_compra_venta.valor.Trim() == "")
                     {
                         v.mensaje = str_split[1];
-                        valido = true;
+                        hay_observacion = true;
                     }
 
-                    if (campo_1.valor == "Promesa" && campo_3.valor.Trim() == "")
+                    if (campo_instrumento.valor == "Promesa" && campo_promesa_compra_venta.valor.Trim() == "")
 
                     {
                         v.mensaje = str_split[2];
-                        valido = true;
+                        hay_observacion = true;
                     }
 
-                    if (!valido)
+                    if (!hay_observacion)
                     {
                         return null;
 
@@ -828,9 +825,9 @@ namespace PermisoOperacionNegocio.BussinessObjects
 
         /// <summary>
         /// Entries separated by commas. "id" adds a plain field's value. "id-n" adds column n of
-        /// list id. "id-n*t" sums through a nested list with type t. Unparsable parts become 0.
-        /// Because id_campo is shared across entries, a plain entry that fails to parse reuses the
-        /// previous id.
+        /// list id. "id-n*t" sums column t of the sub-records under column n of list id.
+        /// Unparsable parts become 0. Because id_campo is shared across entries, a plain entry
+        /// that fails to parse reuses the previous id.
         /// </summary>
         private static decimal ObtenerSumadeCampos(string campos)
         {
@@ -852,10 +849,10 @@ namespace PermisoOperacionNegocio.BussinessObjects
                         var campos_lista_array = campos_desde_lista[1].Split('*');
 
                         long.TryParse(campos_lista_array[0], out num_camp);
-                        long tipo_dato = 0;
-                        long.TryParse(campos_lista_array[1], out tipo_dato);
+                        long num_campo_sublista = 0;
+                        long.TryParse(campos_lista_array[1], out num_campo_sublista);
 
-                        suma += FormularioListaBO.ObtenerSumaCampoListaDeLista(id_campo, num_camp, tipo_dato);
+                        suma += FormularioListaBO.ObtenerSumaCampoListaDeLista(id_campo, num_camp, num_campo_sublista);
                     }
                     else
                     {
@@ -888,12 +885,11 @@ namespace PermisoOperacionNegocio.BussinessObjects
 
             foreach (string camp in campos_desde_lista)
             {
-                long camp_result = 0;
-                long.TryParse(camp, out camp_result);
+                long id_campo_lista = 0;
+                long.TryParse(camp, out id_campo_lista);
 
-                var count = FormularioListaBO.ObtenerRegistros(camp_result).Count;
+                result += FormularioListaBO.ObtenerRegistros(id_campo_lista).Count;
 
-                result += count;
             }
 
             return result;
@@ -990,26 +986,26 @@ namespace PermisoOperacionNegocio.BussinessObjects
             decimal superficie_vendible = 0;
 
             int i = 0;
-            foreach (var listaRegistros2 in listaRegistros)
+            foreach (var registro in listaRegistros)
             {
                 i = 0;
-                foreach (var campo in listaRegistros2.valores)
+                foreach (var campo in registro.valores)
                 {
                     if (i == 1)
                     {
-                        superficie_vendible = campo.valor.ToString().Trim() == "" ? 0 : Convert.ToInt32(campo.valor);
+                        superficie_vendible = campo.valor.Trim() == "" ? 0 : Convert.ToInt32(campo.valor);
                     }
                     if (i == 2)
                     {
-                        superficie_terreno_bruta = campo.valor.ToString().Trim() == "" ? 0 : Convert.ToInt32(campo.valor);
+                        superficie_terreno_bruta = campo.valor.Trim() == "" ? 0 : Convert.ToInt32(campo.valor);
                     }
                     if (i == 3)
                     {
-                        costo_total_terreno = campo.valor.ToString().Trim() == "" ? 0 : Convert.ToInt32(campo.valor);
+                        costo_total_terreno = campo.valor.Trim() == "" ? 0 : Convert.ToInt32(campo.valor);
                     }
                     if (i == 4)
                     {
-                       costo_de_edificacion_comprar = campo.valor.ToString().Trim() == "" ? 0 : Convert.ToDecimal(campo.valor);
+                       costo_de_edificacion_comprar = campo.valor.Trim() == "" ? 0 : Convert.ToDecimal(campo.valor);
                     }
                     i++;
                 }
@@ -1040,14 +1036,14 @@ namespace PermisoOperacionNegocio.BussinessObjects
         {
             long idcampo_lista = 0;
             long.TryParse(campos, out idcampo_lista);
-            List<ValorDTO> listaRegistros = FormularioListaBO.ObtenerValoresporNumCampo(idcampo_lista,1);
-            foreach (var listaRegistros2 in listaRegistros)
+            List<ValorDTO> codigos = FormularioListaBO.ObtenerValoresporNumCampo(idcampo_lista,1);
+            foreach (var codigo in codigos)
             {
-                if (listaRegistros2.valor != null)
+                if (codigo.valor != null)
                 {
-                    foreach (var listaRegistros3 in listaRegistros)
+                    foreach (var otro_codigo in codigos)
                     {
-                        if (listaRegistros2.id_registro != listaRegistros3.id_registro && listaRegistros3.valor != null && listaRegistros2.valor.Trim() == listaRegistros3.valor.Trim())
+                        if (codigo.id_registro != otro_codigo.id_registro && otro_codigo.valor != null && codigo.valor.Trim() == otro_codigo.valor.Trim())
                         {
                             return true;
                         }
@@ -1065,18 +1061,16 @@ namespace PermisoOperacionNegocio.BussinessObjects
         public static List<string> ObtenerValidacionesArchivos()
         {
             List<string> archivosNoEncontrados = new List<string>();
-            string aux = "";
-            String str = string.Empty;
-            var achivos = FormularioAdjuntarBO.VerificarArchivo();
-            foreach (var ach in achivos)
+            string ruta_mostrada = "";
+            var archivos = FormularioAdjuntarBO.VerificarArchivo();
+            foreach (var archivo in archivos)
             {
-                if (!File.Exists(ach.nombre_archivo))
+                if (!File.Exists(archivo.nombre_archivo))
                 {
-                    aux = ach.nombre_archivo.Replace("archivos/", "");
+                    ruta_mostrada = archivo.nombre_archivo.Replace("archivos/", "");
                     // This keeps everything after the first remaining slash.
-                    aux = aux.Substring(1 + aux.IndexOf("/"));
-                    str = "No se encuentra el archivo: " + aux + "\n";
-                    archivosNoEncontrados.Add(str);
+                    ruta_mostrada = ruta_mostrada.Substring(1 + ruta_mostrada.IndexOf("/"));
+                    archivosNoEncontrados.Add("No se encuentra el archivo: " + ruta_mostrada + "\n");
                 }
             }
             return archivosNoEncontrados;
