@@ -175,9 +175,9 @@ namespace PermisoOperacion.Formularios2
         /// </summary>
         private void button2_Click(object sender, EventArgs e)
         {
-            long[] idsAccionistas = new long[3] { 2, 3, 4 };
-            long[] idsDerechosRealesYSecundarios = new long[3] { 7, 15, 16 };
-            long[] idsListasDeControl = new long[1] { 3 };
+            long[] idsAccionistas = new long[] { 2, 3, 4 };
+            long[] idsDerechosRealesYSecundarios = new long[] { 7, 15, 16 };
+            long[] idsListasDeControl = new long[] { 3 };
 
             if (string.IsNullOrEmpty(tbFilename.Text))
             {

@@ -59,7 +59,7 @@ namespace PermisoOperacion.Formularios2
             {
                 if (PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerCampo(326).valor != null)
                 {
-                    isRegimenGeneral = (PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerCampo(326).valor.Equals("Régimen General") ? false : true);
+                    isRegimenGeneral = !PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerCampo(326).valor.Equals("Régimen General");
                 }
             }
 
@@ -150,9 +150,9 @@ namespace PermisoOperacion.Formularios2
                 {
                     operacion.SetCampos(ListaCampos);
                 }
-                if (Campo is PermisoOperacion.Control.Script operacion2)
+                if (Campo is PermisoOperacion.Control.Script script)
                 {
-                    operacion2.SetCampos(ListaCampos);
+                    script.SetCampos(ListaCampos);
                 }
 
             }
@@ -161,8 +161,8 @@ namespace PermisoOperacion.Formularios2
             
             if (FormTotalPreguntas > 0)
             {
-                PermisoOperacionNegocio.DTO.EstadoFormularioDTO estado = PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerEstadoFormulario((long)Num_formulario);
-                if ((estado.estado == "S" ? true : false))
+                PermisoOperacionNegocio.DTO.EstadoFormularioDTO estado = PermisoOperacionNegocio.BussinessObjects.FormularioGrillaBO.ObtenerEstadoFormulario(Num_formulario);
+                if (estado.estado == "S")
                 {
                     chkBloquearForm.Checked = true;
                 }
@@ -184,7 +184,7 @@ namespace PermisoOperacion.Formularios2
             button.Text = "Guardar y Continuar";
             button.Location = new System.Drawing.Point(800, Altura_Preguntas);
             button.Width = 130;
-            button.Click += new EventHandler(button1_Click);
+            button.Click += new EventHandler(btnGuardar_Click);
             groupBox1.Controls.Add(button);
             groupBox1.Height = Altura_Preguntas + 40; // Mono does not grow an AutoSize GroupBox
 
@@ -201,16 +201,16 @@ namespace PermisoOperacion.Formularios2
 
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnGuardar_Click(object sender, EventArgs e)
         {
             GuardarFormulario();
         }
 
         /// <summary>
-        /// OnSave is a flag, not the event: any non-zero value stops the OnSave event from being
+        /// omitirOnSave: any non-zero value stops the OnSave event from being
         /// raised after a successful save. The validar parameter is not read.
         /// </summary>
-        public void GuardarFormulario(long OnSave = 0, bool validar = true)
+        public void GuardarFormulario(long omitirOnSave = 0, bool validar = true)
         {
             List<CampoDTO> CamposBase = new List<CampoDTO>();
 
@@ -253,7 +253,7 @@ namespace PermisoOperacion.Formularios2
 
             MessageBox.Show("El formulario ha sido guardado con éxito.");            
 
-            if (OnSave == 0)
+            if (omitirOnSave == 0)
             {
                 SaveForm();
             }
@@ -261,8 +261,6 @@ namespace PermisoOperacion.Formularios2
 
         public bool estaModificado()
         {
-            List<CampoDTO> CamposBase = new List<CampoDTO>();
-
             foreach (CampoBase c in ListaCampos)
             {
                 if (c.getModificado())

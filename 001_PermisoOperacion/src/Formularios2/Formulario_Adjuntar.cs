@@ -57,7 +57,7 @@ namespace PermisoOperacion.Formularios2
             if (FormTotalPreguntas > 0)
             {
                 var estadoformUsuario = FormularioGrillaBO.ObtenerEstadoFormulario(this.NumeroFormulario);
-                checkGuardar.Checked = estadoformUsuario.estado == "S" ? true : false;
+                checkGuardar.Checked = estadoformUsuario.estado == "S";
             }
             else
             {
@@ -73,7 +73,7 @@ namespace PermisoOperacion.Formularios2
                     item.id_campo_relacionado_2 ?? 0,
                     item.num_campo_relacionado_2 ?? 0);
 
-                campo.SetNombre((Utils.debug ? "[" + item.id.ToString() + "]" : "") + item.nombre_tipo + (item.requerido ? "" : ""));
+                campo.SetNombre((Utils.debug ? "[" + item.id.ToString() + "]" : "") + item.nombre_tipo);
                 campo.SetDescripcion(item.descripcion);
                 campo.SetId(item.id);
                 campo.SetValor(item.valor);
@@ -85,8 +85,8 @@ namespace PermisoOperacion.Formularios2
             foreach (DataGridViewRow row in dataGridView1.Rows)
             { 
                 long id_catalogo = Convert.ToInt64(row.Cells["id"].Value);
-                (row.Cells["ArchivosSubidos"] as DataGridViewButtonCell).Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
-                (row.Cells["NoAdjunta"] as DataGridViewCheckBoxCell).Value = FormularioAdjuntarBO.ObtenerEstadoAdjuntaArchivo(id_catalogo);
+                row.Cells["ArchivosSubidos"].Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
+                row.Cells["NoAdjunta"].Value = FormularioAdjuntarBO.ObtenerEstadoAdjuntaArchivo(id_catalogo);
             }    
         }
 
@@ -100,7 +100,6 @@ namespace PermisoOperacion.Formularios2
             if (e.ColumnIndex == Adjuntar.Index && e.RowIndex >= 0)
             {
                 var id_catalogo = Convert.ToInt64(view.Rows[e.RowIndex].Cells["id"].Value);
-                var nombre_archivo = Convert.ToString(view.Rows[e.RowIndex].Cells["NombreArchivo"].Value);
                 AbrirDialogAdjuntar(id_catalogo, id_catalogo.ToString(), view.Rows[e.RowIndex].Cells["ArchivosSubidos"]);
             }
             else if (e.ColumnIndex == ArchivosSubidos.Index && e.RowIndex >= 0)
@@ -130,8 +129,8 @@ namespace PermisoOperacion.Formularios2
             faa.ShowDialog();
             // The per-item folder is created whether or not the user confirmed, so cancelling the
             // dialog still leaves an empty folder named after the catalog id.
-            string Path = Utils.RootDataFolder + "archivos/" + id_catalogo.ToString() + "/";
-            System.IO.Directory.CreateDirectory(Path);
+            string carpeta = Utils.RootDataFolder + "archivos/" + id_catalogo.ToString() + "/";
+            System.IO.Directory.CreateDirectory(carpeta);
             if (faa.DialogResult == DialogResult.OK)
             {
                 // The copy, hash and database insert run on a task handed to the Cargando dialog,
@@ -140,7 +139,7 @@ namespace PermisoOperacion.Formularios2
                 bool adjuntado = false;
                 Task t = new Task(() =>
                 {
-                    string path = Path + System.IO.Path.GetFileName(faa.filename);
+                    string path = carpeta + System.IO.Path.GetFileName(faa.filename);
 
                     // Pick a free name by appending "(1)", "(2)", ... before the extension until
                     // no file at that path exists, so an earlier attachment with the same name is
@@ -148,23 +147,23 @@ namespace PermisoOperacion.Formularios2
                     // copy is written as "acta(2).pdf".
                     for (var i = 1; System.IO.File.Exists(path); i++)
                     {
-                        path = Path + System.IO.Path.GetFileNameWithoutExtension(faa.filename) + "(" + i.ToString() + ")" + System.IO.Path.GetExtension(faa.filename);
+                        path = carpeta + System.IO.Path.GetFileNameWithoutExtension(faa.filename) + "(" + i.ToString() + ")" + System.IO.Path.GetExtension(faa.filename);
                     }
                     // The destination file is created before the source is opened, so when the
                     // source cannot be read the empty file is deleted again and no record is
                     // added. The source is only read, and other programs may keep it open.
-                    using (FileStream f = File.OpenWrite(path))
+                    using (FileStream destino = File.OpenWrite(path))
                     {
                         try
                         {
-                            using (FileStream fi = File.Open(faa.filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                            using (FileStream fuente = File.Open(faa.filename, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                             {
-                                fi.CopyTo(f);
+                                fuente.CopyTo(destino);
                             }
                         }
-                        catch (UnauthorizedAccessException ex)
+                        catch (UnauthorizedAccessException)
                         {
-                            f.Dispose();
+                            destino.Dispose();
                             File.Delete(path);
                             MessageBox.Show("El sistema no pudo adjuntar el archivo seleccionado, compruebe que el archivo no se encuentra en un directorio protegido.");
                             // Returning here skips AgregarArchivo and the count refresh, and the
@@ -185,9 +184,9 @@ namespace PermisoOperacion.Formularios2
                     c.Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
                     adjuntado = true;
                 });
-                var c1 = new Cargando("Adjuntando archivo...", t);
+                var cargando = new Cargando("Adjuntando archivo...", t);
 
-                c1.ShowDialog();
+                cargando.ShowDialog();
                 if (adjuntado) MessageBox.Show("Archivo adjunto con exito.");
             }
 
@@ -197,8 +196,8 @@ namespace PermisoOperacion.Formularios2
             foreach (DataGridViewRow row in dataGridView1.Rows)
             {
                 long id_catalogo = Convert.ToInt64(row.Cells["id"].Value);
-                (row.Cells["ArchivosSubidos"] as DataGridViewButtonCell).Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
-                (row.Cells["NoAdjunta"] as DataGridViewCheckBoxCell).Value = FormularioAdjuntarBO.ObtenerEstadoAdjuntaArchivo(id_catalogo);
+                row.Cells["ArchivosSubidos"].Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
+                row.Cells["NoAdjunta"].Value = FormularioAdjuntarBO.ObtenerEstadoAdjuntaArchivo(id_catalogo);
             }
         }
 
@@ -241,7 +240,7 @@ namespace PermisoOperacion.Formularios2
             }
 
             FormularioGrillaBO.GuardarFormularioCompletado(new List<EstadoFormularioDTO>()  {
-               new EstadoFormularioDTO(){ numero_formulario = NumeroFormulario,estado = (checkGuardar.Checked == true ? "S" :"N")}
+               new EstadoFormularioDTO(){ numero_formulario = NumeroFormulario,estado = (checkGuardar.Checked ? "S" : "N")}
             });
         }
 

@@ -47,7 +47,7 @@ namespace PermisoOperacion.Formularios2
             {
                 EstadoFormularioDTO estado = FormularioGrillaBO.ObtenerEstadoFormulario(NumeroFormulario);
                 // The form counts as completed only when the stored state is exactly "S".
-                checkGuardar.Checked = estado.estado == "S" ? true : false;
+                checkGuardar.Checked = estado.estado == "S";
             }
             else
             {
@@ -60,7 +60,7 @@ namespace PermisoOperacion.Formularios2
             {
                 Control.CampoBase control = Utils.ObtenerCampo(campo.tipo_dato, campo.id_campo_relacionado ?? 0, campo.num_campo ?? 0,campo.id_campo_relacionado_2 ?? 0, campo.num_campo_relacionado_2 ?? 0);
                 // The id prefix appears only in debug mode.
-                control.SetNombre((Utils.debug ? "[" + campo.id.ToString() +"]" : "") + campo.nombre_tipo + (campo.requerido ? "" : ""));
+                control.SetNombre((Utils.debug ? "[" + campo.id.ToString() +"]" : "") + campo.nombre_tipo);
                 control.SetDescripcion(campo.descripcion);
                 control.SetId(campo.id);
 
@@ -75,7 +75,6 @@ namespace PermisoOperacion.Formularios2
             if (e.ColumnIndex == Adjuntar.Index && e.RowIndex >= 0) // Adjuntar Archivos
             {
                 long id_catalogo = Convert.ToInt64(MyGrid.Rows[e.RowIndex].Cells["id"].Value);
-                string nombre_archivo = Convert.ToString(MyGrid.Rows[e.RowIndex].Cells["NombreArchivo"].Value);
                 AbrirDialogAdjuntar(id_catalogo, id_catalogo.ToString(), MyGrid.Rows[e.RowIndex].Cells["ArchivosSubidos"]);
             }
             else if (e.ColumnIndex == ArchivosSubidos.Index && e.RowIndex >= 0) // Ver Archivos
@@ -88,11 +87,11 @@ namespace PermisoOperacion.Formularios2
             }
             else if (e.ColumnIndex == NoAdjunta.Index && e.RowIndex >= 0) // Celda de Doy fe
             {
-                DataGridViewCheckBoxCell nac = MyGrid.Rows[e.RowIndex].Cells["NoAdjunta"] as DataGridViewCheckBoxCell;
+                DataGridViewCheckBoxCell noAdjunta = MyGrid.Rows[e.RowIndex].Cells["NoAdjunta"] as DataGridViewCheckBoxCell;
                 long id_catalogo = Convert.ToInt64(MyGrid.Rows[e.RowIndex].Cells["id"].Value);
                 // EditingCellFormattedValue is read because during CellContentClick the checkbox's
                 // committed Value still holds the state from before the click.
-                FormularioAdjuntarBO.ActualizarEstadoAdjuntaArchivo((bool)nac.EditingCellFormattedValue, id_catalogo);
+                FormularioAdjuntarBO.ActualizarEstadoAdjuntaArchivo((bool)noAdjunta.EditingCellFormattedValue, id_catalogo);
             }
 
         }
@@ -103,8 +102,8 @@ namespace PermisoOperacion.Formularios2
             faa.ShowDialog();
             // The per-catalogue folder is created even when the dialog is cancelled;
             // CreateDirectory does nothing if the folder already exists.
-            var Path = Utils.RootDataFolder + @"archivos/" + id_catalogo.ToString() + @"/";
-            Directory.CreateDirectory(Path);
+            var carpeta = Utils.RootDataFolder + @"archivos/" + id_catalogo.ToString() + @"/";
+            Directory.CreateDirectory(carpeta);
             if (faa.DialogResult == DialogResult.OK )
             {
                 // The task is created but not started here; it is handed to Cargando, which shows
@@ -115,7 +114,7 @@ namespace PermisoOperacion.Formularios2
                     // This runs inside the Task body, so the cell is updated from whatever thread
                     // runs the task (Cargando runs it on the UI thread) rather than from the code
                     // after the dialog closes.
-                    copia = CopiarYRegistrar(faa, Path, id_catalogo);
+                    copia = CopiarYRegistrar(faa, carpeta, id_catalogo);
                     if (copia != null)
                         c.Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
                 });
@@ -128,12 +127,12 @@ namespace PermisoOperacion.Formularios2
         }
 
         /// <summary>
-        /// The task body of AbrirDialogAdjuntar: copies the file chosen in faa into the folder Path
+        /// The task body of AbrirDialogAdjuntar: copies the file chosen in faa into the folder carpeta
         /// and records it. Returns the copy's path, or null when the source cannot be read.
         /// </summary>
-        public static string CopiarYRegistrar(Adjuntar_Archivo faa, string Path, long id_catalogo)
+        public static string CopiarYRegistrar(Adjuntar_Archivo faa, string carpeta, long id_catalogo)
         {
-            var nombre_final = Path + System.IO.Path.GetFileName(faa.filename);
+            var nombre_final = carpeta + System.IO.Path.GetFileName(faa.filename);
 
             int i = 1;
             // Never overwrites an earlier upload: a second "informe.pdf" becomes
@@ -141,7 +140,7 @@ namespace PermisoOperacion.Formularios2
             // found.
             while (File.Exists(nombre_final))
             {
-                nombre_final = Path + System.IO.Path.GetFileNameWithoutExtension(faa.filename) + "(" + i + ")" + System.IO.Path.GetExtension(faa.filename);
+                nombre_final = carpeta + System.IO.Path.GetFileNameWithoutExtension(faa.filename) + "(" + i + ")" + System.IO.Path.GetExtension(faa.filename);
                 i++;
             }
 
@@ -184,7 +183,7 @@ namespace PermisoOperacion.Formularios2
             {
                 long id_catalogo = Convert.ToInt64(r.Cells["id"].Value);
                 r.Cells["ArchivosSubidos"].Value = FormularioAdjuntarBO.ContarArchivos(id_catalogo).ToString() + " Archivos Adjuntos";
-                (r.Cells["NoAdjunta"] as DataGridViewCheckBoxCell).Value = FormularioAdjuntarBO.ObtenerEstadoAdjuntaArchivo(id_catalogo);
+                r.Cells["NoAdjunta"].Value = FormularioAdjuntarBO.ObtenerEstadoAdjuntaArchivo(id_catalogo);
             }
         }
 

@@ -10,13 +10,13 @@ namespace PermisoOperacion.Formularios2.Accionistas.subformularios
     /// <summary>
     /// Row of the PersonaExistente grid, which binds id, nombre and numero_identificacion by name.
     /// </summary>
-    public class k<T1, T2, T3>
+    public class FilaPersona<T1, T2, T3>
     {
         public T1 id { get; }
         public T2 nombre { get; }
         public T3 numero_identificacion { get; }
 
-        public k(T1 id, T2 nombre, T3 numero_identificacion)
+        public FilaPersona(T1 id, T2 nombre, T3 numero_identificacion)
         {
             this.id = id;
             this.nombre = nombre;

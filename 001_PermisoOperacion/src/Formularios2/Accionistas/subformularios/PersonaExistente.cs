@@ -43,10 +43,10 @@ namespace PermisoOperacion.Formularios2.Accionistas.subformularios
         private TextBox tb_Porcentaje;
         private System.Windows.Forms.Label lbPorcentaje;
 
-        public PersonaExistente(bool Nivel0 = false, long id_padre = 0, long tipo_relacion = 0, decimal porcentaje = 0, string tiposMostar = "")
+        public PersonaExistente(bool Nivel0 = false, long id_padre = 0, long tipo_relacion = 0, decimal porcentajePadre = 0, string tiposMostar = "")
         {
             InitializeComponent();
-            porcentajePadre = porcentaje;
+            this.porcentajePadre = porcentajePadre;
             this.Nivel0 = Nivel0;
             this.id_padre = id_padre;
             this.tipo_relacion = tipo_relacion;
@@ -93,7 +93,7 @@ namespace PermisoOperacion.Formularios2.Accionistas.subformularios
 
             // The parent is left out so that a company cannot be picked as its own shareholder.
             var datos = PersonaBO.ObtenerPersonas().Where(p => p.id != id_padre && tiposPersona.Contains(p.tipo_persona))
-                .Select(p => new k<long, string, string>(p.id, p.nombre, p.numero_identificacion))
+                .Select(p => new FilaPersona<long, string, string>(p.id, p.nombre, p.numero_identificacion))
                 .ToList();
 
             dataGridView1.DataSource = datos;
