@@ -37,8 +37,8 @@ namespace PermisoOperacion
             string tbody = "";
 
             // Re-parsing the saved markup gives a detached table element that can be filled and
-            // re-attached. If the template has no table, First on line 27 fails before this line
-            // is reached.
+            // re-attached. If the template has no table, the First call above fails before this
+            // line is reached.
             Element table = NSoup.NSoupClient.Parse(tabla).Select("table").FirstOrDefault();
 
             // The whole organization chart goes into a single row spanning three columns. It is
@@ -123,9 +123,8 @@ namespace PermisoOperacion
                         {
                             try
                             {
-                                // A missing related field id falls back to 0 through
-                                // GetValueOrDefault.
-                                td.Text(FormularioListaBO.ObtenerValorCampoRelacionado(id, encabezado.num_campo_relacionado.GetValueOrDefault()));
+                                // A missing related field id falls back to 0.
+                                td.Text(FormularioListaBO.ObtenerValorCampoRelacionado(id, encabezado.num_campo_relacionado ?? 0));
 
                             }
                             catch (Exception)
@@ -199,7 +198,7 @@ namespace PermisoOperacion
 
             tabla.AddClass("tabla_listas");
 
-            Element tbodys = tabla.Select("tbody").First;
+            Element tbody = tabla.Select("tbody").First;
 
             var tipos = FormularioAdjuntarBO.ObtenerTodosLosArchivos();
 
@@ -207,7 +206,7 @@ namespace PermisoOperacion
             {
                 var archivos = FormularioAdjuntarBO.ObtenerArchivosPorCatalogo(tipo.id);
 
-                foreach (ArchivoDTO item in archivos)
+                foreach (ArchivoDTO archivo in archivos)
                 {
                     // A lone tr cannot be parsed on its own, because the HTML parser drops table
                     // rows that sit outside a table. The row is therefore parsed inside a table
@@ -217,15 +216,15 @@ namespace PermisoOperacion
                     // The file name is set as text, so it is escaped; the type name, size and
                     // hash are inserted as markup.
                     tr_cuerpo.Select("td").Eq(0).Html(tipo.nombre_archivo);
-                    tr_cuerpo.Select("td").Eq(1).Text(item.nombre_archivo);
-                    tr_cuerpo.Select("td").Eq(2).Html(item.tamaño.ToString());
-                    tr_cuerpo.Select("td").Eq(3).Html(item.md5);
+                    tr_cuerpo.Select("td").Eq(1).Text(archivo.nombre_archivo);
+                    tr_cuerpo.Select("td").Eq(2).Html(archivo.tamaño.ToString());
+                    tr_cuerpo.Select("td").Eq(3).Html(archivo.md5);
                     try
                     {
                         // The check column shows "S" when a file with that name exists in the
                         // current working directory, "N" when it does not, and "E" when the check
                         // itself throws.
-                        tr_cuerpo.Select("td").Eq(4).Html(System.IO.File.Exists(Environment.CurrentDirectory + "/" + item.nombre_archivo) ? "S" : "N");
+                        tr_cuerpo.Select("td").Eq(4).Html(System.IO.File.Exists(Environment.CurrentDirectory + "/" + archivo.nombre_archivo) ? "S" : "N");
                     }
                     catch (Exception)
                     {
@@ -234,18 +233,18 @@ namespace PermisoOperacion
                     }
 
 
-                    tbodys.AppendChild(tr_cuerpo);
+                    tbody.AppendChild(tr_cuerpo);
                 }
             }
 
 
-            Element div = NSoup.NSoupClient.Parse("<table class=\"TablaReporte\"><thead><tr><th colspan=\"3\" class=\"nombre_formulario\">ANEXO: LISTA DE ARCHIVOS ADJUNTOS</th></tr></thead><tbody><tr><td colspan=\"3\" class=\"lista_archivos\"></td></tr></tbody></table>").Select("table").First;
+            Element tablaReporte = NSoup.NSoupClient.Parse("<table class=\"TablaReporte\"><thead><tr><th colspan=\"3\" class=\"nombre_formulario\">ANEXO: LISTA DE ARCHIVOS ADJUNTOS</th></tr></thead><tbody><tr><td colspan=\"3\" class=\"lista_archivos\"></td></tr></tbody></table>").Select("table").First;
 
 
-            div.Select(".lista_archivos").First.AppendChild(tabla);
+            tablaReporte.Select(".lista_archivos").First.AppendChild(tabla);
 
 
-            return div;
+            return tablaReporte;
         }
 
         /// <summary>
@@ -323,7 +322,7 @@ namespace PermisoOperacion
                         {
                             try
                             {
-                                td.Text(FormularioListaBO.ObtenerValorCampoRelacionado(id, encabezado.num_campo_relacionado.GetValueOrDefault()));
+                                td.Text(FormularioListaBO.ObtenerValorCampoRelacionado(id, encabezado.num_campo_relacionado ?? 0));
 
                             }
                             catch (Exception)
@@ -402,10 +401,10 @@ namespace PermisoOperacion
 
             var numeros_formulario = FormularioGrillaBO.ObtenerNumerosDeFormulario();
 
-            foreach (long item in numeros_formulario)
+            foreach (long numero_formulario in numeros_formulario)
             {
-                GenerarTituloValidaciones(tbody, item);
-                GenerarTablaValicaciones(tbody, ValidacionesBO.ObtenerValidacionesDeCamposRequeridos(item));
+                GenerarTituloValidaciones(tbody, numero_formulario);
+                GenerarTablaValidaciones(tbody, ValidacionesBO.ObtenerValidacionesDeCamposRequeridos(numero_formulario));
             }
 
             GenerarTituloValidaciones(tbody, 0, "LISTA DE VALIDACIÓNES:");
@@ -413,10 +412,10 @@ namespace PermisoOperacion
 
             var numeros_formulario_validaciones = ValidacionesBO.ObtenerNumerosDeFormulario();
 
-            foreach (long item in numeros_formulario_validaciones)
+            foreach (long numero_formulario in numeros_formulario_validaciones)
             {
-                GenerarTituloValidaciones(tbody, item);
-                GenerarTablaValicaciones(tbody, ValidacionesBO.ObtenerObservacionesValidaciones(item));
+                GenerarTituloValidaciones(tbody, numero_formulario);
+                GenerarTablaValidaciones(tbody, ValidacionesBO.ObtenerObservacionesValidaciones(numero_formulario));
             }
 
 
@@ -432,7 +431,7 @@ namespace PermisoOperacion
         /// adds a single "Sin observaciones" row spanning both columns, so every title row is
         /// followed by at least one row.
         /// </summary>
-        public static void GenerarTablaValicaciones(Element Tbody, List<string> Validaciones)
+        public static void GenerarTablaValidaciones(Element Tbody, List<string> Validaciones)
         {
 
             if (Validaciones.Count > 0)
@@ -450,7 +449,7 @@ namespace PermisoOperacion
 
                     // The image source comes from Utils.WarningSignPNG, so the icon is resolved by
                     // the HTML-to-PDF renderer, not by this code.
-                    warn.Attr("src", @Utils.WarningSignPNG);
+                    warn.Attr("src", Utils.WarningSignPNG);
 
 
 
@@ -468,9 +467,9 @@ namespace PermisoOperacion
             else
             {
                 Element tr = new Element(Tag.ValueOf("tr"), "");
-                Element td2 = new Element(Tag.ValueOf("td"), "").Attr("colspan", "2").Text("Sin observaciones");
+                Element td = new Element(Tag.ValueOf("td"), "").Attr("colspan", "2").Text("Sin observaciones");
 
-                tr.AppendChild(td2);
+                tr.AppendChild(td);
 
                 Tbody.AppendChild(tr);
             }
@@ -724,7 +723,7 @@ namespace PermisoOperacion
 
 
             GenerarTituloValidaciones(tbody, 0, "VALIDACIÓN DE ARCHIVOS:");
-            GenerarTablaValicaciones(tbody, ValidacionesBO.ObtenerValidacionesArchivos());
+            GenerarTablaValidaciones(tbody, ValidacionesBO.ObtenerValidacionesArchivos());
 
 
             tabla.AppendChild(tbody);
@@ -741,7 +740,7 @@ namespace PermisoOperacion
 
             var personas = PersonaBO.ObtenerPersonasPorNivel(0, 1).Where(per => per.tipo_persona == 2).ToList();
 
-            GenerarTablaValicaciones(tbody, ValidacionesBO.ObtenerValidacionesArchivos());
+            GenerarTablaValidaciones(tbody, ValidacionesBO.ObtenerValidacionesArchivos());
 
             tabla.AppendChild(tbody);
 
@@ -760,7 +759,7 @@ namespace PermisoOperacion
         {
 
 
-            var organigrama1 = "";
+            var organigrama = "";
 
             var accionistas = PersonaBO.ObtenerPersonasPorNivel(0, 1).ToList();
             var sociedadPostulante = PersonaBO.ObtenerNombreSociedadPostulante();
@@ -769,19 +768,19 @@ namespace PermisoOperacion
             // empty.
             if (accionistas.Count() > 0)
             {
-                organigrama1 = "<div class=\"organigrama\">";
+                organigrama = "<div class=\"organigrama\">";
 
-                organigrama1 += "<ul>";
+                organigrama += "<ul>";
 
-                organigrama1 += "<li><a href=\"#\">Sociedad Postulante<br>" + ReporteUtils.CodificarHtml(sociedadPostulante) + "</a>";
+                organigrama += "<li><a href=\"#\">Sociedad Postulante<br>" + ReporteUtils.CodificarHtml(sociedadPostulante) + "</a>";
 
-                organigrama1 += "<ul>";
+                organigrama += "<ul>";
 
                 foreach (PersonaDTO accionista in accionistas)
                 {
                     // Every li opened here is closed after its child list, so the ul/li nesting
                     // stays balanced whether or not the node has children.
-                    organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionista.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionista.nombre) + "<br>" + accionista.porcentaje_absoluto + "%</a>";
+                    organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionista.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionista.nombre) + "<br>" + accionista.porcentaje_absoluto + "%</a>";
 
                     if (accionista.tipo_persona == 8)
                     {
@@ -791,10 +790,10 @@ namespace PermisoOperacion
                         {
                             // A child ul is opened only when there are children, which avoids
                             // empty lists that would draw connectors with nothing under them.
-                            organigrama1 += "<ul>";
+                            organigrama += "<ul>";
                             foreach (PersonaDTO accionistaHijo1 in accionistasHijo1)
                             {
-                                organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo1.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo1.nombre) + "<br>" + accionistaHijo1.porcentaje_absoluto + "%</a>";
+                                organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo1.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo1.nombre) + "<br>" + accionistaHijo1.porcentaje_absoluto + "%</a>";
 
                                 if (accionistaHijo1.tipo_persona == 8)
                                 {
@@ -802,10 +801,10 @@ namespace PermisoOperacion
 
                                     if (accionistasHijo2.Count() > 0)
                                     {
-                                        organigrama1 += "<ul>";
+                                        organigrama += "<ul>";
                                         foreach (PersonaDTO accionistaHijo2 in accionistasHijo2)
                                         {
-                                            organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo2.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo2.nombre) + "<br>" + accionistaHijo2.porcentaje_absoluto + "%</a>";
+                                            organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo2.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo2.nombre) + "<br>" + accionistaHijo2.porcentaje_absoluto + "%</a>";
 
                                             if (accionistaHijo2.tipo_persona == 8)
                                             {
@@ -813,10 +812,10 @@ namespace PermisoOperacion
 
                                                 if (accionistasHijo3.Count() > 0)
                                                 {
-                                                    organigrama1 += "<ul>";
+                                                    organigrama += "<ul>";
                                                     foreach (PersonaDTO accionistaHijo3 in accionistasHijo3)
                                                     {
-                                                        organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo3.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo3.nombre) + "<br>" + accionistaHijo3.porcentaje_absoluto + "%</a>";
+                                                        organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo3.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo3.nombre) + "<br>" + accionistaHijo3.porcentaje_absoluto + "%</a>";
 
                                                         if (accionistaHijo3.tipo_persona == 8)
                                                         {
@@ -824,10 +823,10 @@ namespace PermisoOperacion
 
                                                             if (accionistasHijo4.Count() > 0)
                                                             {
-                                                                organigrama1 += "<ul>";
+                                                                organigrama += "<ul>";
                                                                 foreach (PersonaDTO accionistaHijo4 in accionistasHijo4)
                                                                 {
-                                                                    organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo4.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo4.nombre) + "<br>" + accionistaHijo4.porcentaje_absoluto + "%</a>";
+                                                                    organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo4.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo4.nombre) + "<br>" + accionistaHijo4.porcentaje_absoluto + "%</a>";
 
                                                                     if (accionistaHijo4.tipo_persona == 8)
                                                                     {
@@ -835,10 +834,10 @@ namespace PermisoOperacion
 
                                                                         if (accionistasHijo5.Count() > 0)
                                                                         {
-                                                                            organigrama1 += "<ul>";
+                                                                            organigrama += "<ul>";
                                                                             foreach (PersonaDTO accionistaHijo5 in accionistasHijo5)
                                                                             {
-                                                                                organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo5.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo5.nombre) + "<br>" + accionistaHijo5.porcentaje_absoluto + "%</a>";
+                                                                                organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo5.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo5.nombre) + "<br>" + accionistaHijo5.porcentaje_absoluto + "%</a>";
 
                                                                                 if (accionistaHijo5.tipo_persona == 8)
                                                                                 {
@@ -846,66 +845,66 @@ namespace PermisoOperacion
 
                                                                                     if (accionistasHijo6.Count() > 0)
                                                                                     {
-                                                                                        organigrama1 += "<ul>";
+                                                                                        organigrama += "<ul>";
                                                                                         foreach (PersonaDTO accionistaHijo6 in accionistasHijo6)
                                                                                         {
-                                                                                            organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo6.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo6.nombre) + "<br>" + accionistaHijo6.porcentaje_absoluto + "%</a>";
+                                                                                            organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo6.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo6.nombre) + "<br>" + accionistaHijo6.porcentaje_absoluto + "%</a>";
                                                                                             if (accionistaHijo6.tipo_persona == 8)
                                                                                             {
                                                                                                 var accionistasHijo7 = PersonaBO.ObtenerPersonasPorNivelId(5, 1, accionistaHijo6.id).ToList();
 
                                                                                                 if (accionistasHijo7.Count() > 0)
                                                                                                 {
-                                                                                                    organigrama1 += "<ul>";
+                                                                                                    organigrama += "<ul>";
                                                                                                     foreach (PersonaDTO accionistaHijo7 in accionistasHijo7)
                                                                                                     {
                                                                                                         // At the deepest level nodes are not expanded
                                                                                                         // further, even if they are tipo_persona 8.
-                                                                                                        organigrama1 += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo7.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo7.nombre) + "<br>" + accionistaHijo7.porcentaje_absoluto + "%</a>";
-                                                                                                        organigrama1 += "</li>";
+                                                                                                        organigrama += "<li><a href=\"#\">" + ReporteUtils.CodificarHtml(accionistaHijo7.numero_identificacion) + "<br>" + ReporteUtils.CodificarHtml(accionistaHijo7.nombre) + "<br>" + accionistaHijo7.porcentaje_absoluto + "%</a>";
+                                                                                                        organigrama += "</li>";
                                                                                                     }
-                                                                                                    organigrama1 += "</ul>";
+                                                                                                    organigrama += "</ul>";
                                                                                                 }
                                                                                             }
-                                                                                            organigrama1 += "</li>";
+                                                                                            organigrama += "</li>";
                                                                                         }
-                                                                                        organigrama1 += "</ul>";
+                                                                                        organigrama += "</ul>";
                                                                                     }
                                                                                 }
-                                                                                organigrama1 += "</li>";
+                                                                                organigrama += "</li>";
                                                                             }
-                                                                            organigrama1 += "</ul>";
+                                                                            organigrama += "</ul>";
                                                                         }
                                                                     }
-                                                                    organigrama1 += "</li>";
+                                                                    organigrama += "</li>";
                                                                 }
-                                                                organigrama1 += "</ul>";
+                                                                organigrama += "</ul>";
                                                             }
                                                         }
-                                                        organigrama1 += "</li>";
+                                                        organigrama += "</li>";
                                                     }
-                                                    organigrama1 += "</ul>";
+                                                    organigrama += "</ul>";
                                                 }
                                             }
-                                            organigrama1 += "</li>";
+                                            organigrama += "</li>";
                                         }
-                                        organigrama1 += "</ul>";
+                                        organigrama += "</ul>";
                                     }
                                 }
-                                organigrama1 += "</li>";
+                                organigrama += "</li>";
                             }
-                            organigrama1 += "</ul>";
+                            organigrama += "</ul>";
                         }
                     }
-                    organigrama1 += "</li>";
+                    organigrama += "</li>";
                 }
 
-                organigrama1 += "</ul>";
+                organigrama += "</ul>";
 
-                organigrama1 += "</li>";
+                organigrama += "</li>";
 
-                organigrama1 += "</ul>";
-                organigrama1 += "</div>";
+                organigrama += "</ul>";
+                organigrama += "</div>";
 
 
             }
@@ -913,7 +912,7 @@ namespace PermisoOperacion
 
 
 
-            return organigrama1;
+            return organigrama;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace PermisoOperacion
     {
         public static string GenerarReporte(string md5hash="")
         {
-            string idPropuesta = FormularioGrillaBO.ObtenerCampo(5).valor;
+            string condicionesEspeciales = FormularioGrillaBO.ObtenerCampo(5).valor;
             // The base template's first table is kept as a string and removed from the page, so
             // each form title below gets a fresh parsed copy and the page keeps no empty template
             // table.
@@ -29,15 +29,13 @@ namespace PermisoOperacion
             {
                 // Each pass parses its own copy of the template so the section HTML is not shared
                 // between titles.
-                Element doc = NSoupClient.Parse(tablaBase).Select("table").FirstOrDefault();
-                doc.Select(".nombre_formulario").Html(titulo.titulo);
-                List<long> AllIds = new List<long>();
+                Element tabla = NSoupClient.Parse(tablaBase).Select("table").FirstOrDefault();
+                tabla.Select(".nombre_formulario").Html(titulo.titulo);
                 string Html = "";
-                int i = 0;
 
                 // Top-level fields only handle "lista" specially; every other type, including the
                 // ones the subtitle loop below knows, is printed as a plain encoded value.
-                foreach (CampoDTO campo in FormularioGrillaBO.ObtenerCampos((int)titulo.numero_formulario.Value, idPropuesta, false))
+                foreach (CampoDTO campo in FormularioGrillaBO.ObtenerCampos((int)titulo.numero_formulario.Value, condicionesEspeciales, false))
                 {
                     if (campo.tipo_dato == "lista")
                     {
@@ -49,7 +47,6 @@ namespace PermisoOperacion
                         // Plain values go through CodificarHtml, while nombre_tipo is inserted as
                         // raw HTML.
                         Html = Html + "<tr><td class=\"nombre-campo\">" + campo.nombre_tipo + "</td><td> : </td><td>" + CodificarHtml(campo.valor) + "</td></tr>";
-                        ++i;
                     }
                 }
 
@@ -58,12 +55,9 @@ namespace PermisoOperacion
                 foreach (SubtituloFormularioDTO subtitulo in FormularioGrillaBO.ObtenerSubTitulosFormulario(titulo.id))
                 {
                     Html = Html + "<tr><td colspan=\"3\" class=\"subtitulo\">" + subtitulo.nombre + "</td></tr>";
-                    // The counter and id list are reset for each subtitle.
-                    i = 0;
-                    AllIds.Clear();
-                    long? numero_formulario = subtitulo.numero_formulario;
-                    // numero_formulario is nullable; a subtitle without one throws here on .Value.
-                    foreach (CampoDTO campo in FormularioGrillaBO.ObtenerCampos((int)numero_formulario.Value, idPropuesta, false))
+                    // subtitulo.numero_formulario is nullable; a subtitle without one throws here on
+                    // .Value.
+                    foreach (CampoDTO campo in FormularioGrillaBO.ObtenerCampos((int)subtitulo.numero_formulario.Value, condicionesEspeciales, false))
                     {
                         if (campo.tipo_dato == "lista")
                         {
@@ -104,13 +98,12 @@ namespace PermisoOperacion
                         {
                             Html = Html + "<tr><td class=\"nombre-campo\" >" + campo.nombre_tipo + "</td><td> : </td><td>" + CodificarHtml(campo.valor) + "</td></tr>";
                         }
-                        ++i;
                     }
                 }
                 // Replacing the tbody content at once discards anything the template had in its
                 // body.
-                doc.Select("tbody").Html(Html);
-                informe.Body.AppendChild(doc);
+                tabla.Select("tbody").Html(Html);
+                informe.Body.AppendChild(tabla);
             }
             // The appendices are added in a fixed order after all form sections: files, then field
             // and validation notes, then file validations.
@@ -177,7 +170,7 @@ namespace PermisoOperacion
             {
                 var row = new Element(Parse.Tag.ValueOf("tr"), "");
                 int index = 0;
-                foreach (ValorDTO valores in registro.valores)
+                foreach (ValorDTO valor in registro.valores)
                 {
                     // Values are matched to headers by position, so a record must not carry more
                     // values than there are headers, or ElementAt throws.
@@ -188,9 +181,9 @@ namespace PermisoOperacion
                         long id_registro_relacionado = 0;
                         // A value that does not parse leaves the id at 0 and is shown as "No
                         // Aplica".
-                        long.TryParse(valores.valor, out id_registro_relacionado);
-                        // A header without a related field number asks for form 0.
-                        long numero_formulario = encabezado.num_campo_relacionado ?? 0;
+                        long.TryParse(valor.valor, out id_registro_relacionado);
+                        // A header without a related field number asks for field 0.
+                        long num_campo_relacionado = encabezado.num_campo_relacionado ?? 0;
                         if (id_registro_relacionado == 0)
                         {
                             td.Text("No Aplica");
@@ -199,7 +192,7 @@ namespace PermisoOperacion
                         {
                             try
                             {
-                                td.Text(FormularioListaBO.ObtenerValorCampoRelacionado(id_registro_relacionado, numero_formulario));
+                                td.Text(FormularioListaBO.ObtenerValorCampoRelacionado(id_registro_relacionado, num_campo_relacionado));
                             }
                             catch (Exception)
                             {
@@ -213,7 +206,7 @@ namespace PermisoOperacion
                     {
                         long id_persona = 0;
                         // Empty or non-numeric person ids are shown as "Sin información.".
-                        long.TryParse(valores.valor, out id_persona);
+                        long.TryParse(valor.valor, out id_persona);
                         if (id_persona == 0)
                         {
                             td.Text("Sin información.");
@@ -242,7 +235,7 @@ namespace PermisoOperacion
                     else
                     {
                         // Text() sets text content, so NSoup escapes it when serialising.
-                        td.Text(valores.valor);
+                        td.Text(valor.valor);
                     }
                     row.AppendChild(td);
                     ++index;
@@ -261,21 +254,19 @@ namespace PermisoOperacion
         {
             List<ListaEncabezadoDTO> encabezados = FormularioListaBO.ObtenerEncabezados(id_lista, false);
 
-            // thead and hrowhead are built but never attached, so this layout has no header row.
+            // This layout has no header row.
             Element tablaPrincipal = new Element(Parse.Tag.ValueOf("div"), "");
 
             Element tabla = new Element(Parse.Tag.ValueOf("table"), "");
             tabla.AddClass("tabla_tipo_dos");
 
-            Element thead = new Element(Parse.Tag.ValueOf("thead"), "");
-            Element hrowhead = new Element(Parse.Tag.ValueOf("tr"), "");
 
             // Each record adds its own tbody to the one shared table.
             foreach (RegistroDTO registro in FormularioListaBO.ObtenerRegistros(id_lista))
             {
                 Element tbody = new Element(Parse.Tag.ValueOf("tbody"), "");
                 int index = 0;
-                foreach (ValorDTO valores in registro.valores)
+                foreach (ValorDTO valor in registro.valores)
                 {
                     ListaEncabezadoDTO encabezado = encabezados.ElementAt(index);
                     Element row = new Element(Parse.Tag.ValueOf("tr"), "");
@@ -290,12 +281,12 @@ namespace PermisoOperacion
                     if (encabezado.tipo == "comborelacionado")
                     {
                         long id_registro_relacionado = 0;
-                        long.TryParse(valores.valor, out id_registro_relacionado);
+                        long.TryParse(valor.valor, out id_registro_relacionado);
                         if (id_registro_relacionado == 0)
                         {
                             // Unlike CrearLista, an unparsed or zero related id shows the raw
                             // stored value.
-                            td2.Text(valores.valor);
+                            td2.Text(valor.valor);
                         }
                         else
                         {
@@ -313,7 +304,7 @@ namespace PermisoOperacion
                     else if (encabezado.tipo == "comboboxpersonas")
                     {
                         long id_persona = 0;
-                        long.TryParse(valores.valor, out id_persona);
+                        long.TryParse(valor.valor, out id_persona);
                         if (id_persona == 0)
                         {
                             td2.Text("Sin información.");
@@ -336,7 +327,7 @@ namespace PermisoOperacion
                     }
                     else
                     {
-                        td2.Text(valores.valor);
+                        td2.Text(valor.valor);
                     }
 
                     row.AppendChild(td1);
@@ -382,7 +373,7 @@ namespace PermisoOperacion
                         // A relative name is checked against the current working directory, an
                         // absolute one as it is: S found, N missing, E when the check throws, e.g.
                         // for a name with invalid path characters.
-                        row.Select("td").Eq(4).Html(!File.Exists(Path.Combine(Environment.CurrentDirectory, archivo.nombre_archivo)) ? "N" : "S");
+                        row.Select("td").Eq(4).Html(File.Exists(Path.Combine(Environment.CurrentDirectory, archivo.nombre_archivo)) ? "S" : "N");
                     }
                     catch (Exception)
                     {
@@ -394,9 +385,9 @@ namespace PermisoOperacion
             }
             // The file table is nested in a single cell of a TablaReporte wrapper so it shares the
             // section heading style of the forms.
-            Element html = NSoupClient.Parse("<table class=\"TablaReporte\"><thead><tr><th colspan=\"3\" class=\"nombre_formulario\">ANEXO: LISTA DE ARCHIVOS ADJUNTOS</th></tr></thead><tbody><tr><td colspan=\"3\" class=\"lista_archivos\"></td></tr></tbody></table>").Select("table").First;
-            html.Select(".lista_archivos").First.AppendChild(tabla);
-            return html;
+            Element tablaReporte = NSoupClient.Parse("<table class=\"TablaReporte\"><thead><tr><th colspan=\"3\" class=\"nombre_formulario\">ANEXO: LISTA DE ARCHIVOS ADJUNTOS</th></tr></thead><tbody><tr><td colspan=\"3\" class=\"lista_archivos\"></td></tr></tbody></table>").Select("table").First;
+            tablaReporte.Select(".lista_archivos").First.AppendChild(tabla);
+            return tablaReporte;
         }
 
         /// <summary>
@@ -411,13 +402,13 @@ namespace PermisoOperacion
             foreach (long numero_formulario in FormularioGrillaBO.ObtenerNumerosDeFormulario())
             {
                 GenerarTituloValidaciones(Tbody, numero_formulario);
-                GenerarTablaValicaciones(Tbody, ValidacionesBO.ObtenerValidacionesDeCamposRequeridos(numero_formulario));
+                GenerarTablaValidaciones(Tbody, ValidacionesBO.ObtenerValidacionesDeCamposRequeridos(numero_formulario));
             }
             GenerarTituloValidaciones(Tbody, 0, "LISTA DE VALIDACIÓNES:");
             foreach (long numero_formulario in ValidacionesBO.ObtenerNumerosDeFormulario())
             {
                 GenerarTituloValidaciones(Tbody, numero_formulario);
-                GenerarTablaValicaciones(Tbody, ValidacionesBO.ObtenerObservacionesValidaciones(numero_formulario));
+                GenerarTablaValidaciones(Tbody, ValidacionesBO.ObtenerObservacionesValidaciones(numero_formulario));
             }
             tabla.AppendChild(Tbody);
             tabla.AddClass("tabla_validaciones");
@@ -427,7 +418,7 @@ namespace PermisoOperacion
         /// An empty list still adds a "Sin observaciones" row, so every heading has at least one
         /// row under it; a null list throws.
         /// </summary>
-        public static void GenerarTablaValicaciones(Element Tbody, List<string> Validaciones)
+        public static void GenerarTablaValidaciones(Element Tbody, List<string> Validaciones)
         {
             if (Validaciones.Count > 0)
             {
@@ -508,11 +499,11 @@ namespace PermisoOperacion
             var Tbody = new Element(Parse.Tag.ValueOf("tbody"), "");
 
             // Level 0 with role 1 selects the applicant's direct shareholders.
-            var companies = PersonaBO.ObtenerPersonasPorNivel(0, 1);
+            var accionistas = PersonaBO.ObtenerPersonasPorNivel(0, 1);
 
             var row = new Element(Parse.Tag.ValueOf("tr"), "");
             var cell = new Element(Parse.Tag.ValueOf("td"), "");
-            cell.Html(GenerarTablaPersonasMalla(companies, "Accionistas Sociedad Postulante"));
+            cell.Html(GenerarTablaPersonasMalla(accionistas, "Accionistas Sociedad Postulante"));
 
             row.AppendChild(cell);
 
@@ -578,10 +569,10 @@ namespace PermisoOperacion
         /// </summary>
         public static string GenerarTablaPersonasMalla(List<PersonaDTO> personas, string titulo)
         {
-            string result = "";
+            string gerenteApoderado = "";
             if (personas.Count == 0)
             {
-                return result;
+                return "";
             }
 
             string html_tabla = "<table>";
@@ -605,13 +596,13 @@ namespace PermisoOperacion
             {
                 // A non-empty gerente_apoderado is appended in parentheses after the person type,
                 // e.g. type plus " (Gerente general)".
-                result = per.gerente_apoderado == null ? "" : per.gerente_apoderado;
-                result = result != "" ? " (" + CodificarHtml(result) + ")" : "";
+                gerenteApoderado = per.gerente_apoderado == null ? "" : per.gerente_apoderado;
+                gerenteApoderado = gerenteApoderado != "" ? " (" + CodificarHtml(gerenteApoderado) + ")" : "";
                 html_tabla = html_tabla + "<tr>" +
                                                 "<td class=\"td_listas\">" + CodificarHtml(per.numero_identificacion) + "</td>" +
                                                 "<td class=\"td_listas\">" + CodificarHtml(per.tipo_identificacion) + "</td>" +
                                                 "<td class=\"td_listas\">" + CodificarHtml(per.nombre) + "</td>" +
-                                                "<td class=\"td_listas\">" + Utils.ObtenerTipoPersona(per.tipo_persona) + result + "</td>" +
+                                                "<td class=\"td_listas\">" + Utils.ObtenerTipoPersona(per.tipo_persona) + gerenteApoderado + "</td>" +
                                                 "<td class=\"td_listas\">" + per.porcentaje.ToString() + "% </td>" +
                                                 "<td class=\"td_listas\">" + per.porcentaje_absoluto.ToString() + "% </td>" +
                                                 "<td class=\"td_listas\">" + CodificarHtml(per.domicilio) + "</td>" +
@@ -699,7 +690,7 @@ namespace PermisoOperacion
             Element tabla = new Element(Parse.Tag.ValueOf("table"), "");
             var Tbody = new Element(Parse.Tag.ValueOf("tbody"), "");
             GenerarTituloValidaciones(Tbody, 0, "VALIDACIÓN DE ARCHIVOS:");
-            GenerarTablaValicaciones(Tbody, ValidacionesBO.ObtenerValidacionesArchivos());
+            GenerarTablaValidaciones(Tbody, ValidacionesBO.ObtenerValidacionesArchivos());
             tabla.AppendChild(Tbody);
             tabla.AddClass("tabla_archivos");
             return tabla;
