@@ -38,7 +38,7 @@ namespace PermisoOperacionNegocio.Tests
                 requerido = requerido, condiciones_especiales = condicion, renovante = renovante };
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             try { Directory.Delete(Carpeta, true); } catch (IOException) { }
